@@ -1,0 +1,4 @@
+namespace Ortho
+{
+    public enum BoutonMenuOrthoTaille { Moyen, Grand }
+}

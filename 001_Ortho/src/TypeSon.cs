@@ -1,0 +1,4 @@
+namespace Ortho
+{
+    public enum TypeSon { ToucheCaractere, ToucheValidation, MotErreur, MotOk }
+}

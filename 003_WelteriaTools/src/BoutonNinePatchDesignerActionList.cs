@@ -1,0 +1,10 @@
+namespace Welteria.Tools
+{
+    public class BoutonNinePatchDesignerActionList : BoutonDesignerActionList
+    {
+        public BoutonNinePatchDesignerActionList(IToolsControle component)
+            : base(component)
+        {
+        }
+    }
+}

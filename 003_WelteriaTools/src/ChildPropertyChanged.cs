@@ -1,0 +1,12 @@
+namespace Welteria.Tools
+{
+
+	// ---------------------------------------------------------- ChildPropertyChangedEventHandler
+
+	#region ChildPropertyChangedEventHandler
+
+	public delegate void ChildPropertyChangedEventHandler(object sender, ChildPropertyChangedEventArgs args);
+
+	#endregion
+
+}

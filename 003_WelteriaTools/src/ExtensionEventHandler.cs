@@ -1,0 +1,22 @@
+using System;
+using System.Windows.Forms;
+using System.Reflection;
+using System.ComponentModel;
+
+namespace Welteria.Tools
+{
+	public static class ExtensionEventHandler
+	{
+		/// <summary>Supprime eventHandler du contrôle (control)</summary>
+		public static void Clear(EventHandler eventHandler, Control control)
+		{
+			FieldInfo onTopChangedEventKey = 
+				typeof(Control).GetType().GetField(eventHandler.Method.Name, BindingFlags.Static | BindingFlags.NonPublic);
+			object onTopChangedValue = onTopChangedEventKey.GetValue(control);
+			PropertyInfo eventsProperty = 
+				control.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);
+			EventHandlerList eventHandlers = (EventHandlerList)eventsProperty.GetValue(control, null);
+			eventHandlers.RemoveHandler(onTopChangedValue, eventHandlers[onTopChangedValue]);
+		}
+	}
+}

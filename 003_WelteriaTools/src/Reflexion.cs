@@ -1,0 +1,12 @@
+using System;
+using System.Linq.Expressions;
+
+namespace Welteria.Tools {
+	public class Reflexion {
+		public static string GetNom<T>(Expression<Func<T>> expression) {
+			MemberExpression member = expression.Body as MemberExpression;
+			string nom = member.Member.Name;
+			return nom;
+		}
+	}
+}

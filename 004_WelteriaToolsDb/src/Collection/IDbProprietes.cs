@@ -1,0 +1,10 @@
+using Welteria.Tools.Db.Attributes;
+
+namespace Welteria.Tools.Db.Collection
+{
+    public interface IDbProprietes
+    {
+        string DbTable { get; set; }
+        DbPropriete DbIdUnique { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Welteria.Tools.Db.Collection
+{
+    public interface IElementCombo
+    {
+        string ObtenirTextePourCombo();
+        string ObtenirValeurPourCombo();
+        bool InclurePourCombo();
+    }
+}

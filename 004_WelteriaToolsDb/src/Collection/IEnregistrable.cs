@@ -1,0 +1,7 @@
+namespace Welteria.Tools.Db.Collection
+{
+    public interface IEnregistrable
+    {
+        int Id { get; set; }
+    }
+}
