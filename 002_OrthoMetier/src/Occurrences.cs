@@ -39,18 +39,20 @@ namespace Ortho.Metier
 
 	public enum EtatJeu
 	{
-		Arret,
-		Pause,
-		Marche,
+		Initial,
+		Perdu,
+		EnCours,
 	}
 
 	public enum EtatSmiley
 	{
-		TresSouriant,
-		Souriant,
-		Mecontent,
-		TresMecontent,
-		Colere,
+		TresContent,
+		Content,
+		MeContent,
+		TresMeContent,
+		EnColere,
+		SmileyMoyenNonOuvreDeux,
+		SmileyMoyenEtOuvre,
 	}
 
 }

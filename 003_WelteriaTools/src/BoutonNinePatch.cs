@@ -100,7 +100,4 @@ namespace Welteria.Tools
                 Invalidate();
         }
     }
-    public class BoutonNinePatchDesigner : BoutonDesigner
-    {
-    }
 }

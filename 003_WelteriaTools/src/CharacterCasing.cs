@@ -13,7 +13,8 @@ namespace Welteria.Tools
 		Lower,
 		UpperFirstLetter,
 		UpperFirstLetterEachWord,
-		Numbers
+		Numbers,
+		Capital = UpperFirstLetter
 	}
 
 	#endregion

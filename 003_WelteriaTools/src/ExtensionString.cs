@@ -1273,6 +1273,33 @@ public static class ExtensionString
     return reponse.Completer(100, '0');
   }
 
+  /// <summary>Formate une chaîne avec ses paramètres, après remplacement de {RC}, {RC2} et {TAB}</summary>
+  /// <param name="chaine"></param>
+  /// <param name="parametres"></param>
+  /// <returns></returns>
+  public static string Chaine(this string chaine, params object[] parametres)
+  {
+    return Formateur.Chaine(chaine, parametres);
+  }
+
+  /// <summary>Formate une chaîne avec ses paramètres, comme Chaine</summary>
+  /// <param name="chaine"></param>
+  /// <param name="parametres"></param>
+  /// <returns></returns>
+  public static string FormateAvec(this string chaine, params object[] parametres)
+  {
+    return Formateur.Chaine(chaine, parametres);
+  }
+
+  /// <summary>Formate une chaîne avec ses paramètres, en culture invariante</summary>
+  /// <param name="chaine"></param>
+  /// <param name="parametres"></param>
+  /// <returns></returns>
+  public static string FormatI(this string chaine, params object[] parametres)
+  {
+    return string.Format(CultureInfo.InvariantCulture, chaine, parametres);
+  }
+
 }
 #endregion
 }

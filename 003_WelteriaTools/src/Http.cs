@@ -7,7 +7,6 @@ namespace Welteria.Tools {
     using System.Text;
     using System.Threading;
 
-    public delegate void HttpProgressDelegate(HttpRequeteData requeteData);
 
     public class Http {
         public enum ErreurCertificat {

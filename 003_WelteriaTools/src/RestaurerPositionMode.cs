@@ -11,7 +11,8 @@ namespace Welteria.Tools
 		Aucun,
 		TailleEtPosition,
 		TailleSeule,
-		PositionSeule
+		PositionSeule,
+		SansRedimensionnement = PositionSeule
 	}
 
 	#endregion

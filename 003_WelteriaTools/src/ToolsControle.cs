@@ -129,12 +129,12 @@ namespace Welteria.Tools
 			foreach (Control c in control.Controls) if (c is IToolsControle) { InitInitial<IToolsControle>(fenetre, c as IToolsControle); }
 		}
 
-		public static int GetX(Control control)
+		public static int GetX(this Control control)
 		{
 			return control != null ? control.Location.X : 0;
 		}
 
-		public static void SetX(Control control, int value)
+		public static void SetX(this Control control, int value)
 		{
 			if (control != null)
 			{
@@ -142,12 +142,12 @@ namespace Welteria.Tools
 			}
 		}
 
-		public static int GetY(Control control)
+		public static int GetY(this Control control)
 		{
 			return control != null ? control.Location.Y : 0;
 		}
 
-		public static void SetY(Control control, int value)
+		public static void SetY(this Control control, int value)
 		{
 			if (control != null)
 			{
@@ -155,12 +155,12 @@ namespace Welteria.Tools
 			}
 		}
 
-		public static string GetBulleTexte<T>(T control) where T : Control, IToolsControle
+		public static string GetBulleTexte<T>(this T control) where T : Control, IToolsControle
 		{
 			return Bulle.GetBulleTexte(control);
 		}
 
-		public static void SetBulleTexte<T>(T control, string texte) where T : Control, IToolsControle
+		public static void SetBulleTexte<T>(this T control, string texte) where T : Control, IToolsControle
 		{
 			string[] s = texte.SepareeParEspace(false);
 			texte = string.Empty;

@@ -1,5 +1,3 @@
-using Welteria.Tools.Db.Attributes;
-
 namespace Welteria.Tools.Db.Collection
 {
     public interface IDbProprietes

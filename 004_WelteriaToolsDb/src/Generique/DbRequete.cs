@@ -355,7 +355,7 @@ namespace Welteria.Tools.Db.Generique
         /// <param name="enregistrable">Enregistrable officiel</param>
         /// <param name="ignorerId">Ne pas enregistrer le champ Id de l'enregistrable (laisser la BDD se démerder pour le fixer)</param>
         /// <returns>Une instance de la requête elle-même pour éventuellement chaîner les appels; elle est en réalité entièrement prête à l'emploi</returns>
-        internal DbRequete AjouterEnregistrable(Enregistrable enregistrable, bool ignorerId)
+        internal DbRequete AjouterEnregistrable(Enregistrable enregistrable, bool ignorerId = true)
         {
             DbProprietesStd proprietes = DbProprietesStd.GetProprietes(enregistrable.GetType());
 

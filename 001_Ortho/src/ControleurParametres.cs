@@ -1,0 +1,120 @@
+/*
+ * Holds the user's settings and shows the settings screen. The values are read from the program's
+ * settings at the start and written back each time they change; the word lists live in a folder
+ * Listes of the user's application data, whose path ends with a separator. Each display builds a
+ * new settings panel, filled from the values here and from the installed voices, and going back to
+ * the menu copies the panel's values back before saving them.
+ */
+using System;
+using Welteria.Tools;
+using Ortho.Properties;
+
+namespace Ortho
+{
+    public class ControleurParametres
+    {
+        #region Attributs
+
+        private static readonly object _instanceLock = new object();
+        private static ControleurParametres _instance;
+
+        private PanneauParametres _panneauParametres;
+
+        #endregion
+
+        #region Accesseurs
+
+        /// <summary>
+        /// Renvoie l'instance unique de l'attribut
+        /// </summary>
+        public static ControleurParametres Instance
+        {
+            get
+            {
+                lock (_instanceLock)
+                {
+                    if (_instance == null)
+                    {
+                        _instance = new ControleurParametres();
+                    }
+                }
+                return _instance;
+            }
+        }
+
+        public Repertoire RepListeMots { get; private set; }
+
+        /// <summary>
+        /// Length of a game, in seconds.
+        /// </summary>
+        public int JeuDuree { get; private set; }
+
+        /// <summary>
+        /// Time a word shows before it is said, in tenths of a second.
+        /// </summary>
+        public int JeuAffichage { get; private set; }
+
+        public bool JeuSons { get; private set; }
+
+        public string SyntheseNomVoix { get; private set; }
+
+        #endregion
+
+        #region Constructeur
+
+        private ControleurParametres()
+        {
+            var repertoire = Repertoire.GetRepertoireStandard(Environment.SpecialFolder.ApplicationData).Chemin + @"Ortho\";
+            RepListeMots = new Repertoire(repertoire + "Listes");
+            RepListeMots.Creer();
+
+            JeuDuree = Settings.Default.JeuDuree;
+            JeuAffichage = Settings.Default.JeuAffichage;
+            JeuSons = Settings.Default.JeuSons;
+            SyntheseNomVoix = Settings.Default.SyntheseNomVoix;
+        }
+
+        #endregion
+
+        #region Méthodes
+
+        public void Afficher()
+        {
+            if (_panneauParametres != null)
+                _panneauParametres.Dispose();
+            _panneauParametres = new PanneauParametres
+                                     {
+                                         JeuDuree = JeuDuree,
+                                         JeuAffichage = JeuAffichage,
+                                         JeuSons = JeuSons,
+                                         SyntheseNomVoix = SyntheseNomVoix,
+                                         ListeVoiceInfo = ControleurVoix.Instance.ListerVoix(),
+                                         OnRetournerMenu = RetournerMenu,
+                                         OnInstallerVoix = () => { },
+                                         OnConfigurerVoix = () => { }
+                                     };
+            ControleurPrincipal.Instance.Affecter(ref _panneauParametres);
+        }
+
+        public void Enregistrer()
+        {
+            Settings.Default.JeuDuree = JeuDuree;
+            Settings.Default.JeuAffichage = JeuAffichage;
+            Settings.Default.JeuSons = JeuSons;
+            Settings.Default.SyntheseNomVoix = SyntheseNomVoix;
+            Settings.Default.Save();
+        }
+
+        private void RetournerMenu()
+        {
+            JeuDuree = _panneauParametres.JeuDuree;
+            JeuAffichage = _panneauParametres.JeuAffichage;
+            JeuSons = _panneauParametres.JeuSons;
+            SyntheseNomVoix = _panneauParametres.SyntheseNomVoix;
+            Enregistrer();
+            ControleurPrincipal.Instance.AfficherMenu();
+        }
+
+        #endregion
+    }
+}

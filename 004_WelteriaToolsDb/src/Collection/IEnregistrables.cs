@@ -1,0 +1,6 @@
+namespace Welteria.Tools.Db.Collection
+{
+    public interface IEnregistrables : ICollectionnables
+    {
+    }
+}

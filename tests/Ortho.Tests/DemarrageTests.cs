@@ -1,0 +1,12 @@
+using Xunit;
+
+namespace Ortho.Tests
+{
+    public class DemarrageTests
+    {
+        [Fact]
+        public void Vide()
+        {
+        }
+    }
+}
