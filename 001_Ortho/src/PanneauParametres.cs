@@ -106,6 +106,7 @@ namespace Ortho
         protected override void AvantAffichage()
         {
             TraiterModifDuree();
+            TraiterModifAffichage();
 
             Voix voixSelectionnee = null;
 

@@ -1,0 +1,123 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Ortho.Tests
+{
+    /// <summary>
+    /// The program as Program.Main starts it (Initialiser, then Lancer), once for the whole test
+    /// run, on its own interface thread, with its folders in a temporary home. Tests act through
+    /// the controls themselves: Executer runs on the interface thread and waits, Lancer does not
+    /// wait (for what opens a modal window), and AttendreFenetre finds the window that opened.
+    /// </summary>
+    public static class Programme
+    {
+        private static readonly Lazy<Form> _fenetre = new Lazy<Form>(Demarrer);
+
+        public static readonly string Dossier = Path.Combine(Path.GetTempPath(), "ortho-tests-" + Process.GetCurrentProcess().Id);
+
+        public static Form Fenetre { get { return _fenetre.Value; } }
+
+        private static Form Demarrer()
+        {
+            DefinirDossiers(null, Dossier);
+            Form fenetre = null;
+            var pret = new ManualResetEvent(false);
+            var thread = new Thread(() =>
+                {
+                    var principal = ControleurPrincipal.Instance;
+                    principal.Initialiser();
+                    fenetre = (Form)Champ(principal, "_fenPrincipal");
+                    fenetre.Shown += (sender, e) => pret.Set();
+                    principal.Lancer();
+                }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(pret.WaitOne(TimeSpan.FromSeconds(60)), "la fenêtre principale ne s'est pas affichée");
+            return fenetre;
+        }
+
+        /// <summary>
+        /// Where the program keeps its settings and files: the configuration and data folders of
+        /// the home, for this process or for a started one.
+        /// </summary>
+        public static void DefinirDossiers(ProcessStartInfo demarrage, string dossier)
+        {
+            foreach (var variable in new[] { "HOME", "XDG_CONFIG_HOME", "XDG_DATA_HOME" })
+            {
+                var chemin = variable == "HOME" ? dossier : Path.Combine(dossier, variable);
+                Directory.CreateDirectory(chemin);
+                if (demarrage == null)
+                    Environment.SetEnvironmentVariable(variable, chemin);
+                else
+                    demarrage.EnvironmentVariables[variable] = chemin;
+            }
+        }
+
+        public static void Executer(Action action)
+        {
+            Fenetre.Invoke(action);
+        }
+
+        public static T Executer<T>(Func<T> fonction)
+        {
+            return (T)Fenetre.Invoke(fonction);
+        }
+
+        public static void Lancer(Action action)
+        {
+            Fenetre.BeginInvoke(action);
+        }
+
+        /// <summary>The page on show in the main window.</summary>
+        public static Control Page
+        {
+            get { return Executer(() => (Control)((Welteria.Tools.PanneauInterne)Champ(Fenetre, "panneau")).Valeur); }
+        }
+
+        public static void Cliquer(object conteneur, string bouton)
+        {
+            Executer(() => ((Button)Champ(conteneur, bouton)).PerformClick());
+        }
+
+        public static T AttendreFenetre<T>() where T : Form
+        {
+            for (var i = 0; i < 200; i++)
+            {
+                var fenetre = Executer(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible));
+                if (fenetre != null)
+                    return fenetre;
+                Thread.Sleep(50);
+            }
+            throw new TimeoutException(typeof(T).Name + " ne s'est pas ouverte");
+        }
+
+        /// <summary>Waits for the message window, returns its text and closes it with Ok.</summary>
+        public static string LireMessage(bool oui = true)
+        {
+            var fenMessage = AttendreFenetre<FenMessage>();
+            var message = (string)Champ(fenMessage, "_message");
+            var ouiNon = (bool)Champ(fenMessage, "_ouiNon");
+            Cliquer(fenMessage, ouiNon && oui ? "btnValider" : "btnAnnuler");
+            return message;
+        }
+
+        public static object Champ(object objet, string nom)
+        {
+            for (var type = objet.GetType(); type != null; type = type.BaseType)
+            {
+                var champ = type.GetField(nom, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                if (champ != null)
+                    return champ.GetValue(objet);
+            }
+            throw new MissingFieldException(objet.GetType().Name, nom);
+        }
+    }
+}
