@@ -341,7 +341,7 @@ namespace Ortho
             }
             catch (Exception e)
             {
-                ControleurPrincipal.Erreur(Txt.ListeMotsErreurListe.Chaine(e.Message));
+                ControleurPrincipal.Erreur(Txt.ListeMotsErreurEnregistrement.Chaine(e.Message));
             }
             listeMots.Modif = false;
         }

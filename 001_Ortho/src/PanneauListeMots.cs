@@ -69,6 +69,7 @@ namespace Ortho
         {
             InitializeComponent();
             libUsage.Text = Txt.ListeMotsUsage.Chaine();
+            tabListes.RowsDefaultCellStyle.Font = ControleurPrincipal.Fonte16;
 
             btnRetournerMenu.Click += (sender, e) => OnRetournerMenu();
             btnCreer.Click += (sender, e) => OnCreer();
@@ -85,6 +86,12 @@ namespace Ortho
                         BasculerActif(tabListes.DataBoundItem<ListeMots>(e.RowIndex));
                 };
             saiMots.TextChanged += (sender, e) => TraiterModifMots();
+            // The grid keeps Esc to itself instead of passing it to the panel.
+            tabListes.KeyDown += (sender, e) =>
+                {
+                    if (e.KeyCode == Keys.Escape)
+                        OnRetournerMenu();
+                };
         }
 
         #endregion
@@ -190,7 +197,7 @@ namespace Ortho
             tabListes.RowTemplate.Height = 30;
             tabListes.ScrollBars = ScrollBars.Vertical;
             tabListes.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            tabListes.Size = new System.Drawing.Size(330, 370);
+            tabListes.Size = new System.Drawing.Size(430, 370);
             tabListes.TabIndex = 1;
             // 
             // colActif
@@ -212,31 +219,31 @@ namespace Ortho
             btnCreer.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
             btnCreer.Location = new System.Drawing.Point(6, 442);
             btnCreer.Name = "btnCreer";
-            btnCreer.Size = new System.Drawing.Size(106, 48);
+            btnCreer.Size = new System.Drawing.Size(138, 48);
             btnCreer.Text = "Nouvelle...";
             // 
             // btnModifier
             // 
             btnModifier.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            btnModifier.Location = new System.Drawing.Point(118, 442);
+            btnModifier.Location = new System.Drawing.Point(152, 442);
             btnModifier.Name = "btnModifier";
-            btnModifier.Size = new System.Drawing.Size(106, 48);
+            btnModifier.Size = new System.Drawing.Size(138, 48);
             btnModifier.Text = "Renommer...";
             // 
             // btnSupprimer
             // 
             btnSupprimer.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            btnSupprimer.Location = new System.Drawing.Point(230, 442);
+            btnSupprimer.Location = new System.Drawing.Point(298, 442);
             btnSupprimer.Name = "btnSupprimer";
-            btnSupprimer.Size = new System.Drawing.Size(106, 48);
+            btnSupprimer.Size = new System.Drawing.Size(138, 48);
             btnSupprimer.Text = "Supprimer";
             // 
             // libMots
             // 
             libMots.BackColor = System.Drawing.Color.Transparent;
-            libMots.Location = new System.Drawing.Point(346, 66);
+            libMots.Location = new System.Drawing.Point(446, 66);
             libMots.Name = "libMots";
-            libMots.Size = new System.Drawing.Size(300, 30);
+            libMots.Size = new System.Drawing.Size(250, 30);
             libMots.Text = "Mots de la liste";
             // 
             // saiMots
@@ -245,11 +252,11 @@ namespace Ortho
             saiMots.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
             saiMots.BackColor = System.Drawing.Color.White;
             saiMots.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
-            saiMots.Location = new System.Drawing.Point(346, 100);
+            saiMots.Location = new System.Drawing.Point(446, 100);
             saiMots.Multiline = true;
             saiMots.Name = "saiMots";
             saiMots.ScrollBars = ScrollBars.Vertical;
-            saiMots.Size = new System.Drawing.Size(300, 390);
+            saiMots.Size = new System.Drawing.Size(250, 390);
             saiMots.TabIndex = 2;
             // 
             // libUsage
@@ -257,9 +264,9 @@ namespace Ortho
             libUsage.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
             libUsage.BackColor = System.Drawing.Color.Transparent;
             libUsage.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
-            libUsage.Location = new System.Drawing.Point(656, 66);
+            libUsage.Location = new System.Drawing.Point(706, 66);
             libUsage.Name = "libUsage";
-            libUsage.Size = new System.Drawing.Size(268, 424);
+            libUsage.Size = new System.Drawing.Size(218, 424);
             // 
             // PanneauListeMots
             // 

@@ -795,12 +795,12 @@ public static class ExtensionString
   }
 
   /// <summary>Supprime les accents d'une chaîne</summary>
-  /// <remarks>Passage par le code 1251 puis par l'ASCII</remarks>
+  /// <remarks>Décomposition des lettres accentuées sans leurs accents, puis passage par le code 1251 et par l'ASCII</remarks>
   /// <param name="chaine"></param>
   /// <returns></returns>
   public static String SansAccent(this String chaine)
   {
-    return Encoding.ASCII.GetString(Encoding.GetEncoding(1251).GetBytes(chaine));
+    return Encoding.ASCII.GetString(Encoding.GetEncoding(1251).GetBytes(new string(chaine.Normalize(NormalizationForm.FormD).Where(c => CharUnicodeInfo.GetUnicodeCategory(c) != UnicodeCategory.NonSpacingMark).ToArray())));
   }
 
   /// <summary>Répartit une chaîne dans un tableau avec un séparateur</summary>
