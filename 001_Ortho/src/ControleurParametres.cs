@@ -1,7 +1,8 @@
 /*
  * Holds the user's settings and shows the settings screen. The values are read from the program's
- * settings at the start and written back each time they change; the word lists live in a folder
- * Listes of the user's application data, whose path ends with a separator. Each display builds a
+ * settings at the start and written back each time they change; the word lists and the players
+ * live in the folders Listes and Joueurs of the user's application data, whose paths end with a
+ * separator. Each display builds a
  * new settings panel, filled from the values here and from the installed voices, and going back to
  * the menu copies the panel's values back before saving them.
  */
@@ -44,6 +45,8 @@ namespace Ortho
 
         public Repertoire RepListeMots { get; private set; }
 
+        public Repertoire RepJoueurs { get; private set; }
+
         /// <summary>
         /// Length of a game, in seconds.
         /// </summary>
@@ -67,6 +70,8 @@ namespace Ortho
             var repertoire = Repertoire.GetRepertoireStandard(Environment.SpecialFolder.ApplicationData).Chemin + @"Ortho\";
             RepListeMots = new Repertoire(repertoire + "Listes");
             RepListeMots.Creer();
+            RepJoueurs = new Repertoire(repertoire + "Joueurs");
+            RepJoueurs.Creer();
 
             JeuDuree = Settings.Default.JeuDuree;
             JeuAffichage = Settings.Default.JeuAffichage;

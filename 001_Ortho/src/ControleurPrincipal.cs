@@ -1,7 +1,7 @@
 /*
- * Starts and ends the program. Initialiser loads the settings and the word lists, builds the main
- * window and wakes the voice controller on the interface thread; Lancer shows the menu and runs the
- * message loop on the main window. Every page is shown through Affecter, in place of the previous
+ * Starts and ends the program. Initialiser loads the settings, the word lists and the players,
+ * builds the main window and wakes the voice controller on the interface thread; Lancer shows the
+ * menu and runs the message loop on the main window. Every page is shown through Affecter, in place of the previous
  * one. Quitter saves what is pending, shows the goodbye view and ends the process, since the voice
  * controller keeps a foreground thread alive. Erreur and OuiNon show FenMessage after replacing the
  * {RC} and {RC2} markers of the Txt strings, and the three fonts fall back to the sans-serif family
@@ -96,6 +96,7 @@ namespace Ortho
             Application.ThreadException += (sender, e) => TraiterException(e.Exception);
 
             ControleurListesMots.Instance.ChargerTout();
+            ControleurJoueurs.Instance.ChargerTout();
             _fenPrincipal = new FenPrincipal();
             var controleurVoix = ControleurVoix.Instance;
         }
@@ -119,7 +120,7 @@ namespace Ortho
                                        OnJouer = () => { },
                                        OnParametrer = ControleurParametres.Instance.Afficher,
                                        OnGererListes = ControleurListesMots.Instance.Afficher,
-                                       OnConsulterRecords = () => { },
+                                       OnConsulterRecords = ControleurJoueurs.Instance.AfficherRecords,
                                        OnApropos = () => { },
                                        OnQuitter = Quitter
                                    };

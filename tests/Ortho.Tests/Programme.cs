@@ -99,6 +99,13 @@ namespace Ortho.Tests
             throw new TimeoutException(typeof(T).Name + " ne s'est pas ouverte");
         }
 
+        /// <summary>Waits until the condition, read on the interface thread, holds.</summary>
+        public static void Attendre(Func<bool> condition)
+        {
+            for (var i = 0; i < 200 && !Executer(condition); i++)
+                Thread.Sleep(50);
+        }
+
         /// <summary>Waits for the message window, returns its text and closes it with Ok.</summary>
         public static string LireMessage(bool oui = true)
         {

@@ -34,21 +34,15 @@ namespace Ortho.Tests.ListesMots
             Programme.Lancer(() => ((Button)Programme.Champ(fiche, "btnValider")).PerformClick());
         }
 
-        private static void Attendre(Func<bool> condition)
-        {
-            for (var i = 0; i < 100 && !Programme.Executer(condition); i++)
-                System.Threading.Thread.Sleep(50);
-        }
-
         [Fact]
         public void LesListesFontLAllerRetourParLesFichiers()
         {
             var panneau = OuvrirEcran();
             SaisirTitre(panneau, "btnCreer", "Animaux");
-            Attendre(() => panneau.ListeMotsSelection != null && panneau.ListeMotsSelection.Titre == "Animaux");
+            Programme.Attendre(() => panneau.ListeMotsSelection != null && panneau.ListeMotsSelection.Titre == "Animaux");
             Programme.Executer(() => ((TextBox)Programme.Champ(panneau, "saiMots")).Text = "chat\r\nCeci est un (exemple) de phrase.\r\n");
             SaisirTitre(panneau, "btnCreer", "Fleurs");
-            Attendre(() => panneau.ListeMotsSelection.Titre == "Fleurs");
+            Programme.Attendre(() => panneau.ListeMotsSelection.Titre == "Fleurs");
             Programme.Executer(() =>
                 {
                     var table = (DataGridView)Programme.Champ(panneau, "tabListes");
@@ -72,11 +66,11 @@ namespace Ortho.Tests.ListesMots
             panneau = OuvrirEcran();
             Programme.Executer(() => panneau.ListeMotsSelection = ControleurListesMots.Instance.ChercherParTitre("Fleurs", false));
             SaisirTitre(panneau, "btnModifier", "Arbres");
-            Attendre(() => File.Exists(Dossier + "Arbres.txt"));
+            Programme.Attendre(() => File.Exists(Dossier + "Arbres.txt"));
             Assert.False(File.Exists(Dossier + "Fleurs.txt"));
             Programme.Lancer(() => ((Button)Programme.Champ(panneau, "btnSupprimer")).PerformClick());
             Assert.Equal(Txt.ListeMotsQuestionSupprimer.Chaine("Arbres"), Programme.LireMessage(true));
-            Attendre(() => ControleurListesMots.Instance.ChercherParTitre("Arbres", false) == null);
+            Programme.Attendre(() => ControleurListesMots.Instance.ChercherParTitre("Arbres", false) == null);
             Assert.False(File.Exists(Dossier + "Arbres.txt"));
             Programme.Lancer(() => panneau.ListeMotsSelection = animaux);
             Programme.Lancer(() => ((Button)Programme.Champ(panneau, "btnSupprimer")).PerformClick());
@@ -98,7 +92,7 @@ namespace Ortho.Tests.ListesMots
                 Programme.Lancer(() => ok = ControleurListesMots.Instance.Verifier(null, new ListeMots { Titre = titre }));
                 if (erreur != null)
                     Assert.Equal(erreur == "Txt.ListeMotsErreurTitreVide" ? Txt.ListeMotsErreurTitreVide : Txt.ListeMotsErreurTitreExistant, Programme.LireMessage());
-                Attendre(() => ok.HasValue);
+                Programme.Attendre(() => ok.HasValue);
                 Assert.Equal(erreur == null, ok);
             }
             finally
