@@ -1,6 +1,6 @@
 /*
  * Keeps the players in step with one XML file per player in the players folder, named after the
- * first name. ChargerTout rebuilds the collection from the folder's .xml files; a player is written
+ * first name in upper case. ChargerTout rebuilds the collection from the folder's .xml files; a player is written
  * at once after each change. Choisir opens the choice dialog, whose creation and rename go through
  * the first-name dialog with Verifier as its check, and AfficherRecords shows every player ranked
  * by best score on the records screen.
@@ -101,9 +101,13 @@ namespace Ortho
                 _joueurs.Add(Charger(new Fichier(fichier)));
         }
 
+        /// <summary>
+        /// The file is named in upper case, as a first name is read back from it, so that a player
+        /// keeps one file where names are case-sensitive.
+        /// </summary>
         private Fichier ObtenirFichier(Joueur joueur)
         {
-            return new Fichier("{0}{1}.xml".Chaine(ControleurParametres.Instance.RepJoueurs.Chemin, Fichier.CorrigerNom(joueur.Prenom.Trim())));
+            return new Fichier("{0}{1}.xml".Chaine(ControleurParametres.Instance.RepJoueurs.Chemin, Fichier.CorrigerNom(joueur.Prenom.Trim()).Majuscule()));
         }
 
         public void Enregistrer(Joueur joueur)

@@ -5,7 +5,7 @@
  * one. Quitter saves what is pending, shows the goodbye view and ends the process, since the voice
  * controller keeps a foreground thread alive. Erreur and OuiNon show FenMessage after replacing the
  * {RC} and {RC2} markers of the Txt strings, and the three fonts fall back to the sans-serif family
- * of the machine when the one named is not installed.
+ * of the machine, sized in pixels, when the one named is not installed.
  */
 using System;
 using System.Drawing;
@@ -75,16 +75,23 @@ namespace Ortho
 
         #region Méthodes
 
+        /// <summary>
+        /// A font that is not installed is refused on Windows and replaced by another under Mono;
+        /// either way the sans-serif family takes its place, sized in pixels, since it is taller
+        /// than the fonts named and its lines would no longer fit the labels laid out for them.
+        /// </summary>
         private static Font CreerFonte(string nom, float taille)
         {
             try
             {
-                return new Font(new FontFamily(nom), taille);
+                var famille = new FontFamily(nom);
+                if (famille.Name == nom)
+                    return new Font(famille, taille);
             }
             catch (ArgumentException)
             {
-                return new Font(FontFamily.GenericSansSerif, taille);
             }
+            return new Font(FontFamily.GenericSansSerif, taille, GraphicsUnit.Pixel);
         }
 
         /// <summary>
@@ -117,7 +124,7 @@ namespace Ortho
             if (_panneauMenu == null)
                 _panneauMenu = new PanneauMenu
                                    {
-                                       OnJouer = () => { },
+                                       OnJouer = ControleurJeu.Instance.Jouer,
                                        OnParametrer = ControleurParametres.Instance.Afficher,
                                        OnGererListes = ControleurListesMots.Instance.Afficher,
                                        OnConsulterRecords = ControleurJoueurs.Instance.AfficherRecords,

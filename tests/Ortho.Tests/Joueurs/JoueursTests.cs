@@ -10,7 +10,7 @@ namespace Ortho.Tests.Joueurs
 {
     public class JoueursTests
     {
-        private static string Dossier { get { return ControleurParametres.Instance.RepJoueurs.Chemin.Replace('\\', '/'); } }
+        private static string Dossier { get { return Programme.Executer(() => ControleurParametres.Instance.RepJoueurs.Chemin).Replace('\\', '/'); } }
 
         private static void EcrireJoueur(string prenom, string parties, string mots = "")
         {
@@ -31,9 +31,9 @@ namespace Ortho.Tests.Joueurs
         [Fact]
         public void LesRecordsClassentLesJoueursDesFichiers()
         {
-            EcrireJoueur("Paul", Partie("2026-12-01 10:00:00", 10, 2) + Partie("2026-12-02 10:00:00", 5, 1),
+            EcrireJoueur("PAUL", Partie("2026-12-01 10:00:00", 10, 2) + Partie("2026-12-02 10:00:00", 5, 1),
                          "<word v=\"chat\" n=\"3\" wp=\"3\" we=\"1\" /><word v=\"exemple\" n=\"2\" wp=\"2\" we=\"0\" />");
-            EcrireJoueur("Zoé", Partie("2026-12-03 10:00:00", 30, 0));
+            EcrireJoueur("ZOÉ", Partie("2026-12-03 10:00:00", 30, 0));
             try
             {
                 Recharger();
@@ -54,8 +54,8 @@ namespace Ortho.Tests.Joueurs
             }
             finally
             {
-                File.Delete(Dossier + "Paul.xml");
-                File.Delete(Dossier + "Zoé.xml");
+                File.Delete(Dossier + "PAUL.xml");
+                File.Delete(Dossier + "ZOÉ.xml");
                 Recharger();
             }
         }
@@ -73,7 +73,7 @@ namespace Ortho.Tests.Joueurs
         [Fact]
         public void LeChoixCreeRenommeEtSupprimeLesJoueurs()
         {
-            EcrireJoueur("Paul", string.Empty);
+            EcrireJoueur("PAUL", string.Empty);
             Recharger();
             Joueur choisi = new Joueur();
             Programme.Lancer(() => choisi = ControleurJoueurs.Instance.Choisir());
@@ -84,24 +84,24 @@ namespace Ortho.Tests.Joueurs
             SaisirPrenom(choix, null, "paul");
             Assert.Equal(Txt.JoueursErreurPrenomExistant, Programme.LireMessage());
             SaisirPrenom(choix, null, "Léa");
-            Programme.Attendre(() => File.Exists(Dossier + "Léa.xml"));
-            Assert.True(File.Exists(Dossier + "Léa.xml"));
+            Programme.Attendre(() => File.Exists(Dossier + "LÉA.xml"));
+            Assert.True(File.Exists(Dossier + "LÉA.xml"));
 
             SaisirPrenom(choix, "btnRenommer", "Lou");
-            Programme.Attendre(() => File.Exists(Dossier + "Lou.xml"));
-            Assert.False(File.Exists(Dossier + "Léa.xml"));
+            Programme.Attendre(() => File.Exists(Dossier + "LOU.xml"));
+            Assert.False(File.Exists(Dossier + "LÉA.xml"));
             Assert.Equal("Lou", Programme.Executer(() => choix.Selection.Prenom));
 
             Programme.Lancer(() => ((Button)Programme.Champ(choix, "btnSupprimer")).PerformClick());
             Assert.Equal(Txt.JoueursQuestionSupprimer.Chaine("Lou"), Programme.LireMessage(true));
-            Programme.Attendre(() => !File.Exists(Dossier + "Lou.xml"));
-            Assert.False(File.Exists(Dossier + "Lou.xml"));
+            Programme.Attendre(() => !File.Exists(Dossier + "LOU.xml"));
+            Assert.False(File.Exists(Dossier + "LOU.xml"));
             Assert.DoesNotContain(ControleurJoueurs.Instance.Joueurs, j => j.Prenom == "Lou");
 
             Programme.Lancer(() => ((Button)Programme.Champ(choix, "btnAnnuler")).PerformClick());
             Programme.Attendre(() => choisi == null);
             Assert.Null(choisi);
-            File.Delete(Dossier + "Paul.xml");
+            File.Delete(Dossier + "PAUL.xml");
             Recharger();
         }
 

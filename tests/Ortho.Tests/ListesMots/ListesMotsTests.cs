@@ -11,7 +11,7 @@ namespace Ortho.Tests.ListesMots
 {
     public class ListesMotsTests
     {
-        private static string Dossier { get { return ControleurParametres.Instance.RepListeMots.Chemin.Replace('\\', '/'); } }
+        private static string Dossier { get { return Programme.Executer(() => ControleurParametres.Instance.RepListeMots.Chemin).Replace('\\', '/'); } }
 
         private static string LireFichier(string titre)
         {
