@@ -258,5 +258,13 @@ namespace Welteria.Tools.Db.Driver.Firebird
 			_transaction.RollbackRetaining();
 		}
 		#endregion
+
+		#region Temps
+		public override void SynchroniserHeure()
+		{
+			var resultat = Executer(RequeteSelect("SELECT CURRENT_TIMESTAMP FROM RDB$DATABASE"), false);
+			DateHeure.FixerDateHeure((DateTime)resultat.Enregistrements[0].valeurs[0], true, true);
+		}
+		#endregion
 	}
 }

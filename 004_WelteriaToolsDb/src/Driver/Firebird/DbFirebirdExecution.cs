@@ -58,7 +58,7 @@ namespace Welteria.Tools.Db.Driver.Firebird
 			try
 			{
 				Resultat.InsertId = (int)fbCommand.ExecuteScalar();
-				Resultat.NbEnregistrements = fbCommand.RecordsAffected;
+				Resultat.NbEnregistrements = 1;
 				if (this.Requete.Type == DbRequeteType.INSERT)
 					this.RecupererInsertId();
 			}

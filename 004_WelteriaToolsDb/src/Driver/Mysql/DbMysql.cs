@@ -10,6 +10,7 @@ namespace Welteria.Tools.Db.Driver.Mysql
 	{
 		MySqlConnection _connexion;
 		MySqlConnectionStringBuilder _connexionBuilder;
+		MySqlTransaction _transaction;
 
 		public DbMysql()
 		{
@@ -18,6 +19,33 @@ namespace Welteria.Tools.Db.Driver.Mysql
 		}
 
 		#region Gestion de la base
+		public override bool BaseTester(string dataSource, string dataBase)
+		{
+			var serveurBuilder = new MySqlConnectionStringBuilder(_connexionBuilder.ToString()) { Port = 3306, Server = dataSource, Database = string.Empty };
+			using (var connexion = new MySqlConnection(serveurBuilder.ToString()))
+			using (var commande = new MySqlCommand("SELECT SCHEMA_NAME FROM information_schema.SCHEMATA WHERE SCHEMA_NAME=@base", connexion))
+			{
+				commande.Parameters.AddWithValue("@base", dataBase);
+				connexion.Open();
+				return commande.ExecuteScalar() != null;
+			}
+		}
+
+		public override void BaseCreer(string dataSource, string dataBase, string login, string password, bool overwrite, string clientLibrary = null)
+		{
+			_connexionBuilder.UserID = login;
+			_connexionBuilder.Password = password;
+			var serveurBuilder = new MySqlConnectionStringBuilder { Port = 3306, Server = dataSource, UserID = login, Password = password };
+			var nomBase = "`" + dataBase.Replace("`", "``") + "`";
+			using (var connexion = new MySqlConnection(serveurBuilder.ToString()))
+			{
+				connexion.Open();
+				if (overwrite)
+					new MySqlCommand("DROP DATABASE IF EXISTS " + nomBase, connexion).ExecuteNonQuery();
+				new MySqlCommand("CREATE DATABASE " + nomBase, connexion).ExecuteNonQuery();
+			}
+		}
+
 		public override void BaseConnecter(string dataSource, string dataBase, string login, string password, string charset = "latin1", string clientLibrary = null)
 		{
 			if (_connexion.State != ConnectionState.Closed)
@@ -41,6 +69,15 @@ namespace Welteria.Tools.Db.Driver.Mysql
 				if (ex.GetType() == typeof(InvalidOperationException)) throw new DbToolsException("La connexion est déjà ouverte.", ex);
 				if (ex.GetType() == typeof(ArgumentException)) throw new DbToolsException("La chaîne de connexion n'est pas valide.", ex);
 				throw new DbToolsException("Une erreur est survenue durant la connexion.", ex);
+			}
+
+			try
+			{
+				_transaction = _connexion.BeginTransaction();
+			}
+			catch (Exception ex)
+			{
+				throw new DbToolsException("Une erreur est survenue lors du début de la transaction.", ex);
 			}
 
 			_connexionOk = true;
@@ -71,6 +108,30 @@ namespace Welteria.Tools.Db.Driver.Mysql
 					this.TransactionRollback();
 				throw;
 			}
+		}
+
+		public override void TransactionCommit()
+		{
+			if (!BaseEstConnectee())
+				throw new DbToolsException("Aucune connexion à la base de donnée n'est active");
+			_transaction.Commit();
+			_transaction = _connexion.BeginTransaction();
+		}
+
+		public override void TransactionRollback()
+		{
+			if (!BaseEstConnectee())
+				return;
+			_transaction.Rollback();
+			_transaction = _connexion.BeginTransaction();
+		}
+		#endregion
+
+		#region Temps
+		public override void SynchroniserHeure()
+		{
+			var resultat = Executer(RequeteSelect("SELECT NOW()"), false);
+			DateHeure.FixerDateHeure((DateTime)resultat.Enregistrements[0].valeurs[0], true, true);
 		}
 		#endregion
 	}

@@ -16,7 +16,7 @@ namespace Welteria.Tools.Db.Driver.Mysql
 			foreach (var param in Requete.Params)
 			{
 				nb++;
-				Commande.Parameters.Add(new MySqlParameter("PARAM" + nb.ToString(), param));
+				Commande.Parameters.Add(new MySqlParameter("PARAM" + nb.ToString(), param.Valeur));
 			};
 		}
 		protected override void RecupererEnregs(DbDataReader dataReader)
