@@ -129,7 +129,7 @@ namespace Welteria.Tools.Db.Driver.Firebird
 				{
 					var posDep = limit.Extrait(0, ",").ToInteger();
 					var nb     = limit.Extrait(1, ",").ToInteger();
-					clauseIn = $"{nb} SKIP {posDep - 1}";
+					clauseIn = $"{nb} SKIP {posDep}";
 				}
 				else
 				{
@@ -147,7 +147,7 @@ namespace Welteria.Tools.Db.Driver.Firebird
 			{
 				if (!convertirInsert)
 					return;
-				if (requete.Type == DbRequeteType.INSERT_AVEC_ID)
+				if (requete.Type != DbRequeteType.INSERT)
 					return;
 				// Si le générateur n'est pas connu, utiliser le nom de l'id
 				string nomGenerateurValide = (requete.NomGenerateur == string.Empty)? requete.NomId : requete.NomGenerateur;

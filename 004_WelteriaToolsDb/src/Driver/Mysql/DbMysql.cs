@@ -57,7 +57,7 @@ namespace Welteria.Tools.Db.Driver.Mysql
 			_connexionBuilder.UserID = login;
 			_connexionBuilder.Password = password;
 			_connexionBuilder.CharacterSet = charset;
-			_connexionBuilder.AllowZeroDateTime = true;
+			_connexionBuilder.ConvertZeroDateTime = true;
 
 			_connexion.ConnectionString = _connexionBuilder.ToString();
 			try
