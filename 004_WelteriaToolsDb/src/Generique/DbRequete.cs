@@ -250,7 +250,7 @@ namespace Welteria.Tools.Db.Generique
                 if (_params.Count < 1)
                     throw new DbToolsException("Nombre de paramètres insuffisants dans la requête");
 
-                _sql = _sql.Substring(0, pos) + _params[0].ToString() + _sql.Substring(pos + 2);
+                _sql = _sql.Substring(0, pos) + _params[0].Valeur.ToString() + _sql.Substring(pos + 2);
                 _params.RemoveAt(0);
             }
 
@@ -302,7 +302,6 @@ namespace Welteria.Tools.Db.Generique
             int i = 0;
             foreach (object valeur in enreg.valeurs)
             {
-                i++;
                 if (valeur == null)
                 {
                     if (inserer)
@@ -322,6 +321,7 @@ namespace Welteria.Tools.Db.Generique
 
                 if (inserer)
                     _sqlInsertNoms += "," + champs[i].Nom;
+                i++;
             }
 
             if (inserer)

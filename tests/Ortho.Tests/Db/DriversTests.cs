@@ -1,7 +1,7 @@
 /*
  * Both drivers against their servers: a database opened, created, tested and closed; SQL with ?
- * parameters; transactions; the server clock; LIMIT read the same way by both; DbEnreg's INSERT
- * and UPDATE.
+ * parameters; transactions; the server clock; LIMIT read the same way by both; INSERT and UPDATE
+ * built from a DbEnreg or a DbEnregistrement; a query result to CSV and back.
  */
 using System;
 using System.Linq;
@@ -46,6 +46,9 @@ namespace Ortho.Tests.Db
 				.AjouterParamString("l'été").AjouterParamDecimal(4.25m), false);
 			Assert.Equal(1, resultat.NbEnregistrements);
 			Assert.Equal(new object[] { "l'été", new DateTime(2010, 2, 3), true, 4.25m }, resultat.Enregistrements[0].valeurs);
+			// ?? puts its parameter's value in the SQL text itself
+			resultat = db.Executer(db.RequeteSelect("SELECT NOMCH FROM ?? WHERE NOMCH=?").AjouterParamString("ESSAI").AjouterParamString("l'été"), false);
+			Assert.Equal(1, resultat.NbEnregistrements);
 			db.BaseDeconnecter();
 		}
 
@@ -113,6 +116,32 @@ namespace Ortho.Tests.Db
 			Assert.Equal("lim1,lim2", lire("0,2"));
 			Assert.Equal("lim3,lim4", lire("2,2"));
 			db.BaseDeconnecter();
+		}
+
+		[Theory, InlineData("mysql"), InlineData("firebird")]
+		public void DbEnregistrement_RecopieParInsert(string driver)
+		{
+			var db = Bases.Ouvrir(driver);
+			Bases.Sql(db, "INSERT INTO ESSAI (NOMCH, MONTANTDC) VALUES (?, ?)", "source", 3.5m);
+			var lu = db.Executer(db.RequeteSelect("SELECT NOMCH, PARENTID, MONTANTDC FROM ESSAI WHERE NOMCH=?").AjouterParamString("source"), false);
+			lu.Enregistrements[0].valeurs[0] = "copie";
+			var id = (int)db.Executer(db.RequeteInsert(lu.Enregistrements[0], lu.Champs, "ESSAI", "", "ESSID"), true).InsertId;
+			var copie = db.Executer(db.RequeteSelectParId("ESSAI", "ESSID", id), false).DbEnreg(0);
+			Assert.Equal(new object[] { "copie", DBNull.Value, 3.5m }, new[] { "NOMCH", "PARENTID", "MONTANTDC" }.Select(c => copie[c]));
+			db.BaseDeconnecter();
+		}
+
+		[Fact]
+		public void DbResultat_VersCsvPuisDepuisCsv()
+		{
+			var db = Bases.Ouvrir("firebird");
+			Bases.Sql(db, "INSERT INTO ESSAI (NOMCH, NAISSANCEDT, MONTANTDC) VALUES (?, ?, ?)", "x, \"y\"", new DateTime(2015, 6, 1), 1.5m);
+			var resultat = db.Executer(db.RequeteSelect("SELECT ESSID, NOMCH, NAISSANCEDT, MONTANTDC FROM ESSAI WHERE NOMCH=?").AjouterParamString("x, \"y\""), false);
+			db.BaseDeconnecter();
+			var relu = new DbResultat();
+			relu.DepuisCsv(resultat.VersCsv());
+			Assert.Equal(resultat.Champs.Select(c => c.Nom), relu.Champs.Select(c => c.Nom));
+			Assert.Equal(resultat.Enregistrements[0].valeurs, relu.Enregistrements[0].valeurs);
 		}
 
 		[Theory, InlineData("mysql"), InlineData("firebird")]
