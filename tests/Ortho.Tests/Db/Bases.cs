@@ -90,7 +90,8 @@ namespace Ortho.Tests.Db
 		}
 	}
 
-	[CollectionDefinition("Bases")]
+	// Alone: one test there fixes the clock of DateHeure for a moment
+	[CollectionDefinition("Bases", DisableParallelization = true)]
 	public class BasesCollection : ICollectionFixture<BasesFixture> { }
 
 	/// <summary>The DAO of the tests: BaseDao leaves its driver to the subclass</summary>
