@@ -49,7 +49,7 @@ namespace Ortho.Metier
 		public void CreerClientWebService(string login, string password)
 		{
 			string urlServeur = Projet.EnModeTest ? URL_SERVEUR_TEST : URL_SERVEUR_REEL;
-            urlServeur = URL_SERVEUR_REEL;
+            urlServeur = FichierConfig.AppSettingsLire("UrlServeur") ?? URL_SERVEUR_REEL;
 			_wsClient = new WsClient();
 			_wsClient.Initialiser(urlServeur, null, ORTHO_SERVEUR_WSNAME, TraiterWsCallBack);
 			_wsClient.Identifier(login, password, string.Empty);
