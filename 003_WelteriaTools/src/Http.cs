@@ -264,7 +264,7 @@ namespace Welteria.Tools {
                 requete.Timeout = Timeout;
                 requete.ReadWriteTimeout = ReadWriteTimeout;
                 requete.Referer = string.Empty;
-                requete.ServicePoint.MaxIdleTime = 0;
+                requete.KeepAlive = false;
                 if (url.Gauche(5).Minuscule() == "https") {
                     ServicePointManager.ServerCertificateValidationCallback = VerifierCertificat;
                 }
