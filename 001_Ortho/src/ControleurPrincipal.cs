@@ -120,7 +120,7 @@ namespace Ortho
                                        OnParametrer = ControleurParametres.Instance.Afficher,
                                        OnGererListes = ControleurListesMots.Instance.Afficher,
                                        OnConsulterRecords = () => { },
-                                       OnApropos = () => { },
+                                       OnApropos = ControleurApropos.Instance.Afficher,
                                        OnQuitter = Quitter
                                    };
             Affecter(ref _panneauMenu);
