@@ -128,7 +128,7 @@ namespace Ortho
                                        OnParametrer = ControleurParametres.Instance.Afficher,
                                        OnGererListes = ControleurListesMots.Instance.Afficher,
                                        OnConsulterRecords = ControleurJoueurs.Instance.AfficherRecords,
-                                       OnApropos = () => { },
+                                       OnApropos = ControleurApropos.Instance.Afficher,
                                        OnQuitter = Quitter
                                    };
             Affecter(ref _panneauMenu);
