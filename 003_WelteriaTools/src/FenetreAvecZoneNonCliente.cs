@@ -484,4 +484,34 @@ namespace Welteria.Tools
 	
 	#endregion
 
+	#region NonClientMouseEventArgs
+
+    /// <summary>
+    /// Mouse event on the frame: the point is relative to the window's outer top-left corner and
+    /// HitTest is the hit-test code of the clicked part. A handler sets Handled to keep the default
+    /// window procedure from acting on the click.
+    /// </summary>
+    [DebuggerStepThrough]
+    public class NonClientMouseEventArgs : MouseEventArgs {
+
+        private int _hitTest;
+        private bool _handled;
+
+        public NonClientMouseEventArgs(MouseButtons button, int clicks, int x, int y, int delta, int hitTest)
+            : base(button, clicks, x, y, delta) {
+            this._hitTest = hitTest;
+        }
+
+        public int HitTest {
+            get { return _hitTest; }
+        }
+
+        public bool Handled {
+            get { return _handled; }
+            set { _handled = value; }
+        }
+    }
+
+	#endregion
+
 }

@@ -75,6 +75,7 @@ namespace Welteria.Tools
   			// Création d'un PrintDocument
 			_elements = new ImpressionElements();
 			_document = new PrintDocument();
+			_document.PrintPage += (sender,e) => {ImprimerPage(e);};
 			_measurementGraphics = _document.PrinterSettings.CreateMeasurementGraphics();
 			_measurementGraphics.PageUnit = GraphicsUnit.Millimeter;
 			_document.DefaultPageSettings.Margins = new System.Drawing.Printing.Margins(0, 0, 0, 0);
@@ -114,11 +115,11 @@ namespace Welteria.Tools
 				if (it.Alignement == ImpressionAlignement.AlignVertical)
 				{
 					_xgraphics.RotateTransform(-90);
-					_xgraphics.DrawString(it.Texte,font,new SolidBrush(it.Pen.Color),-it.Y,it.X+(_fonte.Size*.35F));
+					_xgraphics.DrawString(it.Texte,font,new XSolidBrush(it.Pen.Color.VersX()),-it.Y,it.X+(_fonte.Size*.35F));
 					_xgraphics.RotateTransform(90);
 				}
 				else
-					_xgraphics.DrawString(it.Texte,font,new SolidBrush(it.Pen.Color),it.X,it.Y+(_fonte.Size*.35F));
+					_xgraphics.DrawString(it.Texte,font,new XSolidBrush(it.Pen.Color.VersX()),it.X,it.Y+(_fonte.Size*.35F));
 			}
 			else
 			{
@@ -136,7 +137,7 @@ namespace Welteria.Tools
 		private void ImprimerLigne(ImpressionLigne il)
 		{
 			if (Pdf)
-				_xgraphics.DrawLine(il.Pen,il.X1,il.Y1,il.X2,il.Y2);
+				_xgraphics.DrawLine(il.Pen.VersX(),il.X1,il.Y1,il.X2,il.Y2);
 			else
 				_graphics.DrawLine(il.Pen,il.X1,il.Y1,il.X2,il.Y2);
 			
@@ -151,7 +152,7 @@ namespace Welteria.Tools
 			if (ii.Largeur == 0 && ii.Hauteur == 0)
 			{
 				if (Pdf)
-					_xgraphics.DrawImage(ii.Image,ii.X,ii.Y);
+					_xgraphics.DrawImage(ii.Image.VersX(),ii.X,ii.Y);
 				else
 					_graphics.DrawImage(ii.Image,ii.X,ii.Y);
 			}
@@ -160,7 +161,7 @@ namespace Welteria.Tools
 				// image entière ?
 				if (ii.SourceLargeur == 0) 
 					if (Pdf)
-						_xgraphics.DrawImage(ii.Image,ii.X,ii.Y,ii.Largeur,ii.Hauteur);
+						_xgraphics.DrawImage(ii.Image.VersX(),ii.X,ii.Y,ii.Largeur,ii.Hauteur);
 					else
 						_graphics.DrawImage(ii.Image,ii.X,ii.Y,ii.Largeur,ii.Hauteur);
 				else
@@ -175,7 +176,7 @@ namespace Welteria.Tools
 							            new RectangleF(ii.SourceX,ii.SourceY,ii.SourceLargeur,ii.SourceHauteur),
 							            GraphicsUnit.Pixel);
 						}
-						_xgraphics.DrawImage(bm,new RectangleF(ii.X,ii.Y,ii.Largeur,ii.Hauteur));
+						_xgraphics.DrawImage(bm.VersX(),new XRect(ii.X,ii.Y,ii.Largeur,ii.Hauteur));
 					}
 					else
 						_graphics.DrawImage(ii.Image,
@@ -212,12 +213,12 @@ namespace Welteria.Tools
 			if (Pdf)
 			{
 				if (ir.Brush == null)
-					_xgraphics.DrawRectangle(ir.Pen,ir.X,ir.Y,ir.Largeur,ir.Hauteur);
+					_xgraphics.DrawRectangle(ir.Pen.VersX(),ir.X,ir.Y,ir.Largeur,ir.Hauteur);
 				else
 					if (ir.Pen == null)
-						_xgraphics.DrawRectangle(ir.Brush,ir.X,ir.Y,ir.Largeur,ir.Hauteur);
+						_xgraphics.DrawRectangle(ir.Brush.VersX(),ir.X,ir.Y,ir.Largeur,ir.Hauteur);
 					else
-						_xgraphics.DrawRectangle(ir.Pen,ir.Brush,ir.X,ir.Y,ir.Largeur,ir.Hauteur);
+						_xgraphics.DrawRectangle(ir.Pen.VersX(),ir.Brush.VersX(),ir.X,ir.Y,ir.Largeur,ir.Hauteur);
 			}
 			else
 			{
@@ -232,12 +233,12 @@ namespace Welteria.Tools
 			if (Pdf)
 			{
 				if (ie.Brush == null)
-					_xgraphics.DrawEllipse(ie.Pen,ie.X,ie.Y,ie.Largeur,ie.Hauteur);
+					_xgraphics.DrawEllipse(ie.Pen.VersX(),ie.X,ie.Y,ie.Largeur,ie.Hauteur);
 				else
 					if (ie.Pen == null)
-						_xgraphics.DrawEllipse(ie.Brush,ie.X,ie.Y,ie.Largeur,ie.Hauteur);
+						_xgraphics.DrawEllipse(ie.Brush.VersX(),ie.X,ie.Y,ie.Largeur,ie.Hauteur);
 					else
-						_xgraphics.DrawEllipse(ie.Pen,ie.Brush,ie.X,ie.Y,ie.Largeur,ie.Hauteur);
+						_xgraphics.DrawEllipse(ie.Pen.VersX(),ie.Brush.VersX(),ie.X,ie.Y,ie.Largeur,ie.Hauteur);
 			}
 			else
 			{
@@ -252,12 +253,12 @@ namespace Welteria.Tools
 			if (Pdf)
 			{
 				if (icf.Brush == null)
-					_xgraphics.DrawClosedCurve(icf.Pen,icf.Points);
+					_xgraphics.DrawClosedCurve(icf.Pen.VersX(),icf.Points.VersX());
 				else
 					if (icf.Pen == null)
-						_xgraphics.DrawClosedCurve(icf.Brush,icf.Points);
+						_xgraphics.DrawClosedCurve(icf.Brush.VersX(),icf.Points.VersX());
 					else
-						_xgraphics.DrawClosedCurve(icf.Pen,icf.Brush,icf.Points);
+						_xgraphics.DrawClosedCurve(icf.Pen.VersX(),icf.Brush.VersX(),icf.Points.VersX());
 			}
 			else
 			{
@@ -353,7 +354,6 @@ namespace Welteria.Tools
 				ImprimerPdf();
 				return;
 			}
-			_document.PrintPage += (sender,e) => {ImprimerPage(e);};
 			if (Apercu)
 			{
 				if (fenApercu == null) fenApercu = new FenApercu();
@@ -591,4 +591,82 @@ namespace Welteria.Tools
 		
 		public delegate void OuvrirPdfDelegate(string nomFichier);
 	}
+
+	#region --------------------------------------------------------------- Types
+
+	#region --------------------------------------------------- ImpressionDelegate
+
+	public delegate void ImpressionDelegate();
+
+	#endregion
+
+	#region ------------------------------------------------ RECT
+
+	/// <summary>
+	/// Fields follow Win32 order left, top, right, bottom, so right and bottom are edge
+	/// coordinates, not width and height.
+	/// </summary>
+	public struct RECT
+	{
+		public int left;
+		public int top;
+		public int right;
+		public int bottom;
+	}
+
+	#endregion
+
+	#region -------------------------------------------- ImpressionAlignement
+
+	public enum ImpressionAlignement
+	{
+		AlignGauche,
+		AlignCentre,
+		AlignDroite,
+		AlignVertical
+	}
+
+	#endregion
+
+	#endregion
+
+	#region ------------------------------------------------ ExtensionPdfSharp
+
+	/// <summary>
+	/// Passage des stylos, brosses, couleurs, images et points de System.Drawing aux types de PDFsharp
+	/// </summary>
+	internal static class ExtensionPdfSharp
+	{
+		public static XColor VersX(this System.Drawing.Color couleur)
+		{
+			return XColor.FromArgb(couleur.ToArgb());
+		}
+
+		public static XPen VersX(this System.Drawing.Pen pen)
+		{
+			return pen == null ? null : new XPen(pen.Color.VersX(), pen.Width);
+		}
+
+		/// <summary>Les brosses autres que pleines sont rendues en noir</summary>
+		public static XBrush VersX(this Brush brush)
+		{
+			if (brush == null) return null;
+			return brush is SolidBrush ? new XSolidBrush((brush as SolidBrush).Color.VersX()) : XBrushes.Black;
+		}
+
+		public static XImage VersX(this Image image)
+		{
+			System.IO.MemoryStream flux = new System.IO.MemoryStream();
+			image.Save(flux, System.Drawing.Imaging.ImageFormat.Png);
+			flux.Position = 0;
+			return XImage.FromStream(flux);
+		}
+
+		public static XPoint[] VersX(this PointF[] points)
+		{
+			return Array.ConvertAll(points, p => new XPoint(p.X, p.Y));
+		}
+	}
+
+	#endregion
 }
