@@ -118,6 +118,8 @@ namespace Welteria.Tools
       // voir http://msdn.microsoft.com/fr-fr/library/system.datetime.dayofweek.aspx
       // a partir du moment ou la norme ISO 8601 est utilisé, les semaines fonctionnent ainsi:
       // La semaine commence le lundi. Si le premier de l'année est après jeudi alors le premier de l'année est rajouté en fin d'année.
+      // Un lundi, mardi ou mercredi a le numéro de semaine de son jeudi, qui peut être dans l'année suivante
+      if (dateTime.DayOfWeek >= DayOfWeek.Monday && dateTime.DayOfWeek <= DayOfWeek.Wednesday) dateTime = dateTime.AddDays(3);
       return CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(dateTime, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
     }
 

@@ -943,7 +943,7 @@ public static class ExtensionString
     int j = chaine.IndexOf(apres, i);
     if (j < 0)
       return chaine;
-    return Partie(chaine, 0, i - 1) + Partie(chaine, j + apres.Length);
+    return Partie(chaine, 0, i - avant.Length) + Partie(chaine, j + apres.Length);
   }
 
   /// <summary>Extrait la partie après un séparateur en fonction de son occurrence dans la chaîne (base zéro)</summary>

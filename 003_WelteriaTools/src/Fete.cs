@@ -114,7 +114,7 @@ namespace Welteria.Tools
             if (SumTotale > 9)
             {
                 SumTotale -= 9;
-                if (SumTotale > 25)
+                if (SumTotale > 25 || (SumTotale == 25 && FirstSum == 28 && SecondSum == 6))
                     SumTotale -= 7;
                 Month = 4;
             }

@@ -359,8 +359,7 @@ namespace Welteria.Tools
             if (prop == null)
                 returnIndices = null;
             else
-                if (FindCore(prop, key) >= 0)
-                returnIndices = (int[])selectedIndices.ToArray (typeof(int));
+                returnIndices = FindCore(prop, key) >= 0 ? (int[])selectedIndices.ToArray (typeof(int)) : null;
 
 			return returnIndices;
         }

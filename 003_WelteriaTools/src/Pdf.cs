@@ -65,7 +65,7 @@ namespace Welteria.Tools
          {
             // On ouvre le document, on en lit toutes les pages
             // et on les ajoute au document fusion.
-            var document = PdfReader.Open(stream);
+            var document = PdfReader.Open(stream, PdfDocumentOpenMode.Import);
 
             for (var i = 0; i < document.PageCount; i++)
                pdfDocument.AddPage(document.Pages[i]);

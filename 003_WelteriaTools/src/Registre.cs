@@ -83,7 +83,7 @@ namespace Welteria.Tools {
 			RegistryKey cle = Registre.ObtenirCleRacine(ref chemin);
 
 			try {
-				cle.SetValue(nom, valeur);
+				using (RegistryKey sousCle = cle.CreateSubKey(chemin)) sousCle.SetValue(nom, valeur);
 			} catch(Exception e) {
 				throw new ToolsException("Erreur lors de l'écriture dans la base de registres. " + e.Message, e);
 			}

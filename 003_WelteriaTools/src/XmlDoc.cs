@@ -96,7 +96,7 @@ namespace Welteria.Tools
 				this.WriteTo(xmlWriter);
 			}
 
-		    return ms.ToArray().ToBinaryString(Encoding.UTF8);
+		    return ms.ToArray().ToBinaryString(encoding);
 		}
 	}
 }
