@@ -139,7 +139,7 @@ namespace Welteria.Tools {
                 requete.Timeout = Timeout;
                 requete.ReadWriteTimeout = ReadWriteTimeout;
                 requete.Referer = string.Empty;
-                requete.ServicePoint.MaxIdleTime = 0;
+                requete.KeepAlive = false; // une connexion par requête (MaxIdleTime à 0 annule la requête sous Mono)
                 if (url.Gauche(5).Minuscule() == "https") {
                     ServicePointManager.ServerCertificateValidationCallback = VerifierCertificat;
                 }
@@ -151,7 +151,7 @@ namespace Welteria.Tools {
                     requete.ContentType = ContentType;
                     requete.ContentLength = message.Length;
                     TracerEcrire(true, requete, message);
-                    using (StreamWriter dataStream = new StreamWriter(requete.GetRequestStream())) {
+                    using (StreamWriter dataStream = new StreamWriter(requete.GetRequestStream(), Encoding.GetEncoding(1252))) {
                         dataStream.Write(message);
                         dataStream.Flush();
                     }
@@ -264,7 +264,7 @@ namespace Welteria.Tools {
                 requete.Timeout = Timeout;
                 requete.ReadWriteTimeout = ReadWriteTimeout;
                 requete.Referer = string.Empty;
-                requete.ServicePoint.MaxIdleTime = 0;
+                requete.KeepAlive = false; // une connexion par requête (MaxIdleTime à 0 annule la requête sous Mono)
                 if (url.Gauche(5).Minuscule() == "https") {
                     ServicePointManager.ServerCertificateValidationCallback = VerifierCertificat;
                 }
