@@ -273,14 +273,14 @@ namespace Welteria.Tools
 					b.Bouton.Width = TrouverLargeur(b);
 					if (b.Affichable)
 					{
+						// Montrer avant de placer : il reconnaît un bouton masqué à sa position et lui rend sa touche
+						b.Montrer();
 						if (!allerSens)
 							x += -b.Largeur - LargeurIntervalle;
 						b.X = x;
 						b.Y = 0;
 						if (allerSens)
 							x += b.Largeur + LargeurIntervalle;
-
-						b.Montrer();
 
 						visibleQuelquechose = true;
 						sepPrecedent = false;

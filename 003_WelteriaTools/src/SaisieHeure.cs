@@ -50,7 +50,7 @@ namespace Welteria.Tools
 
                 return Heure;
                 }
-            set { Text = value == null ? string.Empty : value.Value.VersChaine(); }
+            set { Text = value == null ? string.Empty : value.Value.VersChaine(false); }
             }
         #endregion
 

@@ -487,7 +487,7 @@ namespace Welteria.Tools
 			{
 				index++;
 			}
-			index = Math.Min(this.Rows.Count, index);
+			index = Math.Min(this.Rows.Count - 1, index);
 			this.SelectedIndex = index;
 			return index;
 		}
