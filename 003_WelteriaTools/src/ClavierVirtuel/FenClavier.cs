@@ -1,6 +1,7 @@
 /*
- * The virtual keyboard's window: a French AZERTY keyboard drawn on one panel, that never takes the
- * activation and types into the control the controller associates with it. The letter keys switch
+ * The virtual keyboard's window: a French AZERTY keyboard that never takes the activation and types
+ * into the control the controller associates with it. The keys draw nothing themselves: the panel
+ * that holds them draws them all and hands each press, move and release to the key under the mouse. The letter keys switch
  * to digits and accented letters with the 123 key; Maj gives capitals for one key, or for all keys
  * when pressed twice quickly. Positionner shows the window at the bottom of the associated
  * control's screen, or hides it below.
@@ -42,6 +43,7 @@ namespace Welteria.Tools.ClavierVirtuel
         private BoutonClavier _toucheMaj;
         private BoutonClavier _touche123;
         private readonly int _largeurInitiale;
+        private BoutonClavier _toucheAppuyee;
 
         #endregion
 
@@ -91,6 +93,9 @@ namespace Welteria.Tools.ClavierVirtuel
 
             _panneau = new PanneauClavier { Dock = DockStyle.Fill };
             _panneau.Paint += (sender, e) => { foreach (Control c in _panneau.Controls) if (c is BoutonClavier) (c as BoutonClavier).Dessiner(e.Graphics); };
+            _panneau.MouseDown += (sender, e) => { _toucheAppuyee = ToucheEn(e.Location); if (_toucheAppuyee != null) _toucheAppuyee.Enfoncer(); };
+            _panneau.MouseMove += (sender, e) => { if (_toucheAppuyee != null) _toucheAppuyee.Repeter(); };
+            _panneau.MouseUp += (sender, e) => { if (_toucheAppuyee != null) _toucheAppuyee.Relacher(); _toucheAppuyee = null; };
             Controls.Add(_panneau);
 
             // Ligne 1 : tabulation, lettres, retour arrière
@@ -143,12 +148,21 @@ namespace Welteria.Tools.ClavierVirtuel
                 ValeurEnvoyee = valeur,
                 ValeurEnvoyeeMaj = valeur,
                 Image = image,
-                CouleurFond = couleurFond
+                CouleurFond = couleurFond,
+                Visible = false
             };
             touche.XInitial = touche.Left;
             touche.WidthInitial = touche.Width;
             _panneau.Controls.Add(touche);
             return touche;
+        }
+
+        private BoutonClavier ToucheEn(Point point)
+        {
+            foreach (Control c in _panneau.Controls)
+                if (c is BoutonClavier && c.Bounds.Contains(point))
+                    return c as BoutonClavier;
+            return null;
         }
 
         /// <summary>Place sur les touches des lettres les lettres ou les chiffres, en majuscules ou non</summary>
