@@ -264,11 +264,7 @@ namespace Welteria.Tools {
                 requete.Timeout = Timeout;
                 requete.ReadWriteTimeout = ReadWriteTimeout;
                 requete.Referer = string.Empty;
-<<<<<<< HEAD
-                requete.KeepAlive = false;
-=======
                 requete.KeepAlive = false; // une connexion par requête (MaxIdleTime à 0 annule la requête sous Mono)
->>>>>>> outils
                 if (url.Gauche(5).Minuscule() == "https") {
                     ServicePointManager.ServerCertificateValidationCallback = VerifierCertificat;
                 }
