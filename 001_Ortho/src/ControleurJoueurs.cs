@@ -211,7 +211,12 @@ namespace Ortho
             try
             {
                 ObtenirFichier(joueur).Supprimer();
+                // The grid is bound anew rather than told of one row removed, which the grid of
+                // Mono may refuse for its current row.
+                _joueurs.RaiseListChangedEvents = false;
                 _joueurs.Remove(joueur);
+                _joueurs.RaiseListChangedEvents = true;
+                _joueurs.ResetBindings();
                 if (_joueurSelection == joueur)
                     _joueurSelection = null;
             }

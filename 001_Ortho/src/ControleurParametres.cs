@@ -4,9 +4,11 @@
  * live in the folders Listes and Joueurs of the user's application data, whose paths end with a
  * separator. Each display builds a
  * new settings panel, filled from the values here and from the installed voices, and going back to
- * the menu copies the panel's values back before saving them.
+ * the menu copies the panel's values back before saving them. The voice buttons open the install
+ * address that the web service gave, or the system's speech settings, then read the voices again.
  */
 using System;
+using System.IO;
 using Welteria.Tools;
 using Ortho.Properties;
 
@@ -95,8 +97,8 @@ namespace Ortho
                                          SyntheseNomVoix = SyntheseNomVoix,
                                          ListeVoiceInfo = ControleurVoix.Instance.ListerVoix(),
                                          OnRetournerMenu = RetournerMenu,
-                                         OnInstallerVoix = () => { },
-                                         OnConfigurerVoix = () => { }
+                                         OnInstallerVoix = InstallerVoix,
+                                         OnConfigurerVoix = ConfigurerVoix
                                      };
             ControleurPrincipal.Instance.Affecter(ref _panneauParametres);
         }
@@ -110,14 +112,51 @@ namespace Ortho
             Settings.Default.Save();
         }
 
-        private void RetournerMenu()
+        private void Recuperer()
         {
             JeuDuree = _panneauParametres.JeuDuree;
             JeuAffichage = _panneauParametres.JeuAffichage;
             JeuSons = _panneauParametres.JeuSons;
             SyntheseNomVoix = _panneauParametres.SyntheseNomVoix;
             Enregistrer();
+        }
+
+        private void RetournerMenu()
+        {
+            Recuperer();
             ControleurPrincipal.Instance.AfficherMenu();
+        }
+
+        /// <summary>
+        /// Opens the voice install address that the web service gave at the connection.
+        /// </summary>
+        private void InstallerVoix()
+        {
+            var connexionResultat = ControleurMaj.Instance.ConnexionResultat;
+            if (connexionResultat == null || connexionResultat.UrlInstallVoix == string.Empty ||
+                !Executable.ExecuterFichier(connexionResultat.UrlInstallVoix))
+                ControleurPrincipal.Erreur(Txt.VoixErreurInstallation);
+            RelireVoix();
+        }
+
+        /// <summary>
+        /// Opens the speech applet of the system's control panel.
+        /// </summary>
+        private void ConfigurerVoix()
+        {
+            var applet = new Fichier(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), @"Speech\SpeechUX\sapi.cpl"));
+            if (!applet.Existe() || !Executable.ExecuterFichier(applet.NomComplet))
+                ControleurPrincipal.Erreur(Txt.VoixErreurConfiguration);
+            RelireVoix();
+        }
+
+        /// <summary>
+        /// The voices may have changed: the screen is shown again with the values chosen so far.
+        /// </summary>
+        private void RelireVoix()
+        {
+            Recuperer();
+            Afficher();
         }
 
         #endregion

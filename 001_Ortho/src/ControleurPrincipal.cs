@@ -1,11 +1,12 @@
 /*
  * Starts and ends the program. Initialiser loads the settings, the word lists and the players,
  * builds the main window and wakes the voice controller on the interface thread; Lancer shows the
- * menu and runs the message loop on the main window. Every page is shown through Affecter, in place of the previous
- * one. Quitter saves what is pending, shows the goodbye view and ends the process, since the voice
- * controller keeps a foreground thread alive. Erreur and OuiNon show FenMessage after replacing the
- * {RC} and {RC2} markers of the Txt strings, and the three fonts fall back to the sans-serif family
- * of the machine, sized in pixels, when the one named is not installed.
+ * menu and runs the message loop on the main window, which connects to the web service once it
+ * shows. Every page is shown through Affecter, in place of the previous one. Quitter saves what is
+ * pending, disconnects, shows the goodbye view and ends the process, since the voice controller
+ * keeps a foreground thread alive. Erreur and OuiNon show FenMessage after replacing the {RC} and
+ * {RC2} markers of the Txt strings, and the three fonts fall back to the sans-serif family of the
+ * machine, sized in pixels, when the one named is not installed.
  */
 using System;
 using System.Drawing;
@@ -108,9 +109,13 @@ namespace Ortho
             var controleurVoix = ControleurVoix.Instance;
         }
 
+        /// <summary>
+        /// The connection to the web service waits until the menu shows.
+        /// </summary>
         public void Lancer()
         {
             AfficherMenu();
+            _fenPrincipal.Shown += (sender, e) => ControleurMaj.Instance.Connecter();
             Application.Run(_fenPrincipal);
         }
 
@@ -146,6 +151,7 @@ namespace Ortho
 
             ControleurParametres.Instance.Enregistrer();
             ControleurListesMots.Instance.EnregistrerTout();
+            ControleurMaj.Instance.Deconnecter();
             _fenPrincipal.AfficherAuRevoir();
             Environment.Exit(0);
         }

@@ -25,6 +25,12 @@ namespace Ortho.Tests
 
         public static Form Fenetre { get { return _fenetre.Value; } }
 
+        /// <summary>
+        /// Port of this machine where the web-service client of the program is pointed by the tests'
+        /// configuration; nothing listens there unless a test starts the server stand-in.
+        /// </summary>
+        public const int PortServeur = 30099;
+
         private static Form Demarrer()
         {
             DefinirDossiers(null, Dossier);
@@ -42,6 +48,25 @@ namespace Ortho.Tests
             thread.Start();
             Assert.True(pret.WaitOne(TimeSpan.FromSeconds(60)), "la fenêtre principale ne s'est pas affichée");
             return fenetre;
+        }
+
+        /// <summary>
+        /// Starts the server stand-in on a port of this machine, with settings as its command line
+        /// takes them (Cle=valeur); the rest of its output is dropped, so that it never waits on a
+        /// full pipe.
+        /// </summary>
+        public static Process DemarrerServeur(int port, params string[] reglages)
+        {
+            var demarrage = new ProcessStartInfo("mono", string.Format("\"{0}\" Port={1} {2}",
+                Path.Combine(Path.GetDirectoryName(typeof(Programme).Assembly.Location), "OrthoServeur.exe"), port,
+                string.Join(" ", reglages.Select(r => "\"" + r + "\""))))
+                { UseShellExecute = false, RedirectStandardOutput = true, StandardOutputEncoding = System.Text.Encoding.UTF8 };
+            var serveur = Process.Start(demarrage);
+            var ligne = System.Threading.Tasks.Task.Run(() => serveur.StandardOutput.ReadLine());
+            Assert.True(ligne.Wait(30000), "le serveur n'a pas démarré");
+            Assert.StartsWith("Serveur Ortho", ligne.Result);
+            serveur.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+            return serveur;
         }
 
         /// <summary>
