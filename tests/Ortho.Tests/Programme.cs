@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -48,6 +49,24 @@ namespace Ortho.Tests
             thread.Start();
             Assert.True(pret.WaitOne(TimeSpan.FromSeconds(60)), "la fenêtre principale ne s'est pas affichée");
             return fenetre;
+        }
+
+        /// <summary>
+        /// Saving the user's settings makes Mono read the configuration again, from the test host's
+        /// own file, which lacks UrlServeur: the tests that reach the web service put it back
+        /// first, in the configuration as loaded (appSettings are read-only), so that the client
+        /// never falls back on the address that the code names.
+        /// </summary>
+        public static void PointerServeur()
+        {
+            var url = "http://localhost:" + PortServeur + "/ws.ortho";
+            if (ConfigurationManager.AppSettings["UrlServeur"] == null)
+            {
+                var systeme = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var configuration = (Configuration)systeme.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(systeme);
+                configuration.AppSettings.Settings.Add("UrlServeur", url);
+            }
+            Assert.Equal(url, ConfigurationManager.AppSettings["UrlServeur"]);
         }
 
         /// <summary>

@@ -80,6 +80,7 @@ namespace Ortho.Tests.Maj
         [Fact]
         public void UneVersionEgaleNeProposeRien()
         {
+            Programme.PointerServeur();
             using (var serveur = Programme.DemarrerServeur(Programme.PortServeur, "MajDerniereVersion=" + Projet.Version, "UrlInstallVoix="))
             {
                 try

@@ -18,12 +18,12 @@ namespace Ortho.Tests.Serveur
         [Fact]
         public void UnCommentaireEnvoyeArriveDansLeFichierDuServeur()
         {
+            Programme.PointerServeur();
             var fichier = Path.Combine(Programme.Dossier, "commentaires.csv");
             using (var serveur = Programme.DemarrerServeur(Programme.PortServeur, "FichierCommentaires=" + fichier))
             {
                 try
                 {
-                    Assert.Equal("http://localhost:30099/ws.ortho", FichierConfig.AppSettingsLire("UrlServeur"));
                     ControleurServeur.Instance.CreerClientWebService(string.Empty, string.Empty);
                     Assert.Equal("Écho, \"été\"", ControleurServeur.Instance.Echo("Écho, \"été\""));
 
@@ -50,6 +50,7 @@ namespace Ortho.Tests.Serveur
         [InlineData("eleve@ecole.fr", "Un texte", "AproposErreurEnvoi")]
         public void UnCommentaireNonEnvoyeEstSignale(string email, string texte, string message)
         {
+            Programme.PointerServeur();
             var apropos = Ouvrir();
             var attendu = ((string)typeof(Txt).GetField(message).GetValue(null)).Replace("{RC2}", "\r\n\r\n");
             Assert.Equal(attendu, Envoyer(apropos, email, texte));
