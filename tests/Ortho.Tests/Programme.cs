@@ -52,20 +52,17 @@ namespace Ortho.Tests
         }
 
         /// <summary>
-        /// Saving the user's settings makes Mono read the configuration again, from the test host's
-        /// own file, which lacks UrlServeur: the tests that reach the web service put it back
-        /// first, in the configuration as loaded (appSettings are read-only), so that the client
-        /// never falls back on the address that the code names.
+        /// The database clients leave Mono's configuration system without the tests' own file, and
+        /// so without UrlServeur: the tests that reach the web service read that file again first,
+        /// through a new configuration system, so that the client never falls back on the address
+        /// that the code names.
         /// </summary>
         public static void PointerServeur()
         {
             var url = "http://localhost:" + PortServeur + "/ws.ortho";
             if (ConfigurationManager.AppSettings["UrlServeur"] == null)
-            {
-                var systeme = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                var configuration = (Configuration)systeme.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(systeme);
-                configuration.AppSettings.Settings.Add("UrlServeur", url);
-            }
+                typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+                    Activator.CreateInstance(typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
             Assert.Equal(url, ConfigurationManager.AppSettings["UrlServeur"]);
         }
 
