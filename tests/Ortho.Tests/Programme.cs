@@ -86,6 +86,47 @@ namespace Ortho.Tests
         }
 
         /// <summary>
+        /// Starts Ortho.exe itself, with its folders, and its temporary folder, in the given one;
+        /// its own Ortho.exe.config points it at port 30000 of this machine.
+        /// </summary>
+        public static Process DemarrerOrtho(string dossier)
+        {
+            var demarrage = new ProcessStartInfo("mono", "\"" + typeof(ControleurPrincipal).Assembly.Location + "\"") { UseShellExecute = false };
+            DefinirDossiers(demarrage, dossier);
+            demarrage.EnvironmentVariables["MONO_IOMAP"] = "all";
+            demarrage.EnvironmentVariables["TMPDIR"] = dossier;
+            return Process.Start(demarrage);
+        }
+
+        public static string Xdotool(string arguments)
+        {
+            using (var xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                var sortie = xdotool.StandardOutput.ReadToEnd();
+                Assert.True(xdotool.WaitForExit(30000), "xdotool " + arguments);
+                return sortie;
+            }
+        }
+
+        /// <summary>The windows of the program now on the display.</summary>
+        public static string FenetresOrtho()
+        {
+            return Xdotool("search --onlyvisible --name \"^Ortho !$\"");
+        }
+
+        /// <summary>Waits for a window of the program that the given ones do not hold.</summary>
+        public static string AttendreNouvelleFenetre(string connues)
+        {
+            for (var i = 0; i < 150; i++, Thread.Sleep(200))
+            {
+                var nouvelle = FenetresOrtho().Split('\n').FirstOrDefault(id => id.Trim() != string.Empty && !connues.Contains(id));
+                if (nouvelle != null)
+                    return nouvelle;
+            }
+            throw new TimeoutException("aucune nouvelle fenêtre");
+        }
+
+        /// <summary>
         /// Where the program keeps its settings and files: the configuration and data folders of
         /// the home, for this process or for a started one.
         /// </summary>
@@ -138,6 +179,19 @@ namespace Ortho.Tests
                 Thread.Sleep(50);
             }
             throw new TimeoutException(typeof(T).Name + " ne s'est pas ouverte");
+        }
+
+        /// <summary>
+        /// Clicks the button that opens a dialog (none when it is open already), types the text in
+        /// the dialog's field and validates it; the dialog may stay open when its check refuses.
+        /// </summary>
+        public static void Saisir<T>(object conteneur, string bouton, string champ, string texte) where T : Form
+        {
+            if (bouton != null)
+                Lancer(() => ((Button)Champ(conteneur, bouton)).PerformClick());
+            var fiche = AttendreFenetre<T>();
+            Executer(() => ((TextBox)Champ(fiche, champ)).Text = texte);
+            Lancer(() => ((Button)Champ(fiche, "btnValider")).PerformClick());
         }
 
         /// <summary>Waits until the condition, read on the interface thread, holds.</summary>

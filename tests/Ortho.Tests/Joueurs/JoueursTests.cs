@@ -60,16 +60,6 @@ namespace Ortho.Tests.Joueurs
             }
         }
 
-        /// <summary>Nouveau... or Renommer... in the choice dialog, then the first name and Ok.</summary>
-        private static void SaisirPrenom(FenJoueursChoix choix, string bouton, string prenom)
-        {
-            if (bouton != null)
-                Programme.Lancer(() => ((Button)Programme.Champ(choix, bouton)).PerformClick());
-            var fiche = Programme.AttendreFenetre<FenJoueurFiche>();
-            Programme.Executer(() => ((TextBox)Programme.Champ(fiche, "saiPrenom")).Text = prenom);
-            Programme.Lancer(() => ((Button)Programme.Champ(fiche, "btnValider")).PerformClick());
-        }
-
         [Fact]
         public void LeChoixCreeRenommeEtSupprimeLesJoueurs()
         {
@@ -79,15 +69,15 @@ namespace Ortho.Tests.Joueurs
             Programme.Lancer(() => choisi = ControleurJoueurs.Instance.Choisir());
             var choix = Programme.AttendreFenetre<FenJoueursChoix>();
 
-            SaisirPrenom(choix, "btnNouveau", "  ");
+            Programme.Saisir<FenJoueurFiche>(choix, "btnNouveau", "saiPrenom", "  ");
             Assert.Equal(Txt.JoueursErreurPrenomVide, Programme.LireMessage());
-            SaisirPrenom(choix, null, "paul");
+            Programme.Saisir<FenJoueurFiche>(choix, null, "saiPrenom", "paul");
             Assert.Equal(Txt.JoueursErreurPrenomExistant, Programme.LireMessage());
-            SaisirPrenom(choix, null, "Léa");
+            Programme.Saisir<FenJoueurFiche>(choix, null, "saiPrenom", "Léa");
             Programme.Attendre(() => File.Exists(Dossier + "LÉA.xml"));
             Assert.True(File.Exists(Dossier + "LÉA.xml"));
 
-            SaisirPrenom(choix, "btnRenommer", "Lou");
+            Programme.Saisir<FenJoueurFiche>(choix, "btnRenommer", "saiPrenom", "Lou");
             Programme.Attendre(() => File.Exists(Dossier + "LOU.xml"));
             Assert.False(File.Exists(Dossier + "LÉA.xml"));
             Assert.Equal("Lou", Programme.Executer(() => choix.Selection.Prenom));

@@ -25,23 +25,14 @@ namespace Ortho.Tests.ListesMots
             return Assert.IsType<PanneauListeMots>(Programme.Page);
         }
 
-        /// <summary>Nouvelle... or Renommer..., then the title typed in the dialog and Ok.</summary>
-        private static void SaisirTitre(PanneauListeMots panneau, string bouton, string titre)
-        {
-            Programme.Lancer(() => ((Button)Programme.Champ(panneau, bouton)).PerformClick());
-            var fiche = Programme.AttendreFenetre<FenListeMotsFiche>();
-            Programme.Executer(() => ((TextBox)Programme.Champ(fiche, "saiNom")).Text = titre);
-            Programme.Lancer(() => ((Button)Programme.Champ(fiche, "btnValider")).PerformClick());
-        }
-
         [Fact]
         public void LesListesFontLAllerRetourParLesFichiers()
         {
             var panneau = OuvrirEcran();
-            SaisirTitre(panneau, "btnCreer", "Animaux");
+            Programme.Saisir<FenListeMotsFiche>(panneau, "btnCreer", "saiNom", "Animaux");
             Programme.Attendre(() => panneau.ListeMotsSelection != null && panneau.ListeMotsSelection.Titre == "Animaux");
             Programme.Executer(() => ((TextBox)Programme.Champ(panneau, "saiMots")).Text = "chat\r\nCeci est un (exemple) de phrase.\r\n");
-            SaisirTitre(panneau, "btnCreer", "Fleurs");
+            Programme.Saisir<FenListeMotsFiche>(panneau, "btnCreer", "saiNom", "Fleurs");
             Programme.Attendre(() => panneau.ListeMotsSelection.Titre == "Fleurs");
             Programme.Executer(() =>
                 {
@@ -65,7 +56,7 @@ namespace Ortho.Tests.ListesMots
             // A rename renames the file; a delete asks first, then removes the list and its file.
             panneau = OuvrirEcran();
             Programme.Executer(() => panneau.ListeMotsSelection = ControleurListesMots.Instance.ChercherParTitre("Fleurs", false));
-            SaisirTitre(panneau, "btnModifier", "Arbres");
+            Programme.Saisir<FenListeMotsFiche>(panneau, "btnModifier", "saiNom", "Arbres");
             Programme.Attendre(() => File.Exists(Dossier + "Arbres.txt"));
             Assert.False(File.Exists(Dossier + "Fleurs.txt"));
             Programme.Lancer(() => ((Button)Programme.Champ(panneau, "btnSupprimer")).PerformClick());

@@ -11,29 +11,6 @@ namespace Ortho.Tests.Maj
 {
     public class MajTests
     {
-        private static string Xdotool(string arguments)
-        {
-            using (var xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                var sortie = xdotool.StandardOutput.ReadToEnd();
-                xdotool.WaitForExit();
-                return sortie;
-            }
-        }
-
-        /// <summary>Waits for a window of the program that the given ones do not hold.</summary>
-        private static string AttendreNouvelleFenetre(string connues)
-        {
-            for (var i = 0; i < 150; i++, System.Threading.Thread.Sleep(200))
-            {
-                var nouvelle = Xdotool("search --onlyvisible --name \"^Ortho !$\"").Split('\n')
-                    .FirstOrDefault(id => id.Trim() != string.Empty && !connues.Contains(id));
-                if (nouvelle != null)
-                    return nouvelle;
-            }
-            throw new TimeoutException("aucune nouvelle fenêtre");
-        }
-
         [Fact]
         public void LaMiseAJourProposeeEstTelechargeeLanceeEtLeProgrammeSeTermine()
         {
@@ -49,18 +26,14 @@ namespace Ortho.Tests.Maj
             // The program started here reads the address of Ortho.exe.config: this machine's port 30000.
             using (var serveur = Programme.DemarrerServeur(30000, "MajDerniereVersion=99.0.0", "FichierMaj=" + maj))
             {
-                var demarrage = new ProcessStartInfo("mono", "\"" + typeof(ControleurPrincipal).Assembly.Location + "\"") { UseShellExecute = false };
-                Programme.DefinirDossiers(demarrage, dossier);
-                demarrage.EnvironmentVariables["MONO_IOMAP"] = "all";
-                demarrage.EnvironmentVariables["TMPDIR"] = dossier;
-                var connues = Xdotool("search --onlyvisible --name \"^Ortho !$\"");
-                using (var processus = Process.Start(demarrage))
+                var connues = Programme.FenetresOrtho();
+                using (var processus = Programme.DemarrerOrtho(dossier))
                 {
                     try
                     {
-                        var principale = AttendreNouvelleFenetre(connues);
-                        var question = AttendreNouvelleFenetre(connues + principale);
-                        Xdotool("windowfocus --sync " + question + " key Return");
+                        var principale = Programme.AttendreNouvelleFenetre(connues);
+                        var question = Programme.AttendreNouvelleFenetre(connues + principale);
+                        Programme.Xdotool("windowfocus --sync " + question + " key Return");
                         Assert.True(processus.WaitForExit(60000), "le programme ne s'est pas terminé");
                         Assert.Equal(File.ReadAllBytes(maj), File.ReadAllBytes(Path.Combine(dossier, "OrthoMaj.exe")));
                         Programme.Attendre(() => File.Exists(Path.Combine(dossier, "OrthoMaj.exe.lancee")));

@@ -46,22 +46,15 @@ namespace Ortho.Tests.Principal
         public void QuitterEnregistreEtTermineLeProcessus()
         {
             var dossier = Path.Combine(Programme.Dossier, "quitter");
-            var demarrage = new ProcessStartInfo("mono", "\"" + typeof(ControleurPrincipal).Assembly.Location + "\"") { UseShellExecute = false };
-            Programme.DefinirDossiers(demarrage, dossier);
-            demarrage.EnvironmentVariables["MONO_IOMAP"] = "all";
-            var dejaOuvertes = Xdotool("search --onlyvisible --name \"^Ortho !$\"");
-            using (var processus = Process.Start(demarrage))
+            var dejaOuvertes = Programme.FenetresOrtho();
+            using (var processus = Programme.DemarrerOrtho(dossier))
             {
                 try
                 {
                     // The window of the started program is the one that was not there before.
-                    string fenetre = null;
-                    for (var i = 0; i < 100 && fenetre == null; i++, System.Threading.Thread.Sleep(200))
-                        fenetre = Xdotool("search --onlyvisible --name \"^Ortho !$\"").Split('\n')
-                            .FirstOrDefault(id => id.Trim() != string.Empty && !dejaOuvertes.Contains(id));
-                    Assert.NotNull(fenetre);
+                    var fenetre = Programme.AttendreNouvelleFenetre(dejaOuvertes);
                     // The Quitter button of the menu.
-                    Xdotool("mousemove --sync --window " + fenetre + " 700 300 click 1");
+                    Programme.Xdotool("mousemove --sync --window " + fenetre + " 700 300 click 1");
                     Assert.True(processus.WaitForExit(20000), "le processus ne s'est pas terminé");
                     Assert.Equal(0, processus.ExitCode);
                     Assert.NotEmpty(Directory.GetFiles(Path.Combine(dossier, "XDG_DATA_HOME"), "user.config", SearchOption.AllDirectories));
@@ -71,16 +64,6 @@ namespace Ortho.Tests.Principal
                     if (!processus.HasExited)
                         processus.Kill();
                 }
-            }
-        }
-
-        private static string Xdotool(string arguments)
-        {
-            using (var xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                var sortie = xdotool.StandardOutput.ReadToEnd();
-                Assert.True(xdotool.WaitForExit(30000), "xdotool " + arguments);
-                return sortie;
             }
         }
     }
