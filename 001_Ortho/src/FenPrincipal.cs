@@ -35,9 +35,11 @@ namespace Ortho
         {
             panneau.Visible = false;
             panneauAuRevoir.Visible = true;
-            // Sleep blocks the message loop, so Refresh paints the goodbye panel now; without it
-            // the panel would never appear.
+            // Sleep blocks the message loop, so Refresh paints the window and the pending messages
+            // are handed over once to paint the goodbye panel's children; without it the panel
+            // would never appear.
             Refresh();
+            Welteria.Tools.Projet.TraiterEvenements();
             System.Threading.Thread.Sleep(750);
             Visible = false;
             Refresh();
