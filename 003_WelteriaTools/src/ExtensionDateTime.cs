@@ -205,8 +205,8 @@ namespace Welteria.Tools
     /// </summary>
     public static TimeSpan VersHeure(this DateTime dateTime, bool secondes = true, bool millisecondes = true)
     {
-      if (secondes) return new TimeSpan(dateTime.Hour, dateTime.Minute, dateTime.Second);
-      if (millisecondes) return new TimeSpan(dateTime.Hour, dateTime.Minute, dateTime.Second, dateTime.Millisecond);
+      if (secondes && !millisecondes) return new TimeSpan(dateTime.Hour, dateTime.Minute, dateTime.Second);
+      if (secondes) return new TimeSpan(0, dateTime.Hour, dateTime.Minute, dateTime.Second, dateTime.Millisecond);
       return new TimeSpan(dateTime.Hour, dateTime.Minute, 0);
     }
 

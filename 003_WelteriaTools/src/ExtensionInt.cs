@@ -75,12 +75,12 @@ namespace Welteria.Tools
     {
       InitialiserCaracteresConversionBase(baseCible, ref caracteres);
       var result = new StringBuilder();
-      while (entier > 0)
+      do
       {
         int v = entier % baseCible;
         result.Insert(0, caracteres[v]);
         entier /= baseCible;
-      }
+      } while (entier > 0);
       return result.ToString();
     }
 

@@ -619,7 +619,7 @@ public static class ExtensionString
     if (binaryString == String.Empty)
       return new byte[0];
 
-    var result = encoding.GetBytes(binaryString);
+    var result = encoding.GetBytes(binaryString.Substring(offset, nombre));
     return result;
   }
 
@@ -1161,7 +1161,7 @@ public static class ExtensionString
   /// <returns></returns>
   public static string ReplaceDouble(this String chaine, String chaineAremplacer = " ", string chaineRemplacante = null)
   {
-    return Regex.Replace(chaine, chaineAremplacer + "{2,}", chaineRemplacante ?? chaineAremplacer);
+    return Regex.Replace(chaine, "(?:" + Regex.Escape(chaineAremplacer) + "){2,}", chaineRemplacante ?? chaineAremplacer);
   }
 
   /// <summary>Convertit une chaîne en base 64</summary>
@@ -1250,7 +1250,7 @@ public static class ExtensionString
   public static Boolean VerifierEmail(this String chaine)
   {
     const String caracteresALaGaucheDuSigneArobase = "[!#$%&'*+-/=?^_`.{|}~a-z0-9]";
-    var regex = new Regex(Formateur.Chaine("{0}+[@]{0}+[.][a-z]{{2,4}}", caracteresALaGaucheDuSigneArobase));
+    var regex = new Regex(Formateur.Chaine("^{0}+[@]{0}+[.][a-z]{{2,4}}$", caracteresALaGaucheDuSigneArobase));
     return regex.IsMatch(chaine.Minuscule());
   }
 

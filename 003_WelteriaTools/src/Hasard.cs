@@ -80,7 +80,7 @@ namespace Welteria.Tools {
                 case 1: // identifiant
                     s = "abcdefghjkmnpqrstuvwxyzABCDEFGHJKLMNPQRTUVWXYZ23456789";
                     for (i = 0; i < longueur; i++) {
-                        chaine += s[Hasard.Entier(s.Length)];
+                        chaine += s[Hasard.Entier(s.Length - 1)];
                     }
                     return chaine;
                 case 2: // nom

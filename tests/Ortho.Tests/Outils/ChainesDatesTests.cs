@@ -15,6 +15,9 @@ namespace Ortho.Tests.Outils
             Assert.Equal("cd", "abcdef".Partie(2, 2));
             Assert.Equal("clé", "[clé]".Entre("[", "]"));
             Assert.Equal(new[] { "abc", "def", "g" }, "abcdefg".Decouper(3));
+            Assert.Equal(new byte[] { 0x62, 0xE9 }, "abé!".ToByteArray(1, 2));
+            Assert.Equal("a.b<br>c", "a...b<br><br>c".ReplaceDouble(".").ReplaceDouble("<br>"));
+            Assert.Equal(1000, Hasard.ChampAleatoireNom(1, 1000).Length);
         }
 
         [Theory]
@@ -77,6 +80,7 @@ namespace Ortho.Tests.Outils
         public void ConversionsDeNombres()
         {
             Assert.Equal(255, "FF".DepuisBase(16));
+            Assert.Equal("0", 0.VersBase(16));
             Assert.Throws<FormatException>(() => "G".DepuisBase(16));
             Assert.Equal(0, "douze".ToInteger());
             Assert.True("1".ToBool());
@@ -89,6 +93,7 @@ namespace Ortho.Tests.Outils
         [InlineData("prenom.nom@exemple.fr", true)]
         [InlineData("sans-arobase.fr", false)]
         [InlineData("nom@domaine", false)]
+        [InlineData("Léa <lea@exemple.fr>", false)]
         public void VerifierEmail(string adresse, bool attendu)
         {
             Assert.Equal(attendu, adresse.VerifierEmail());
@@ -104,6 +109,10 @@ namespace Ortho.Tests.Outils
             Assert.Equal("vendredi 1er mars 2024", date.VersChaineEnLettres());
             Assert.Equal(date, "2024-03-01 08:05:09".VersDateTime());
             Assert.Null("2024-13-01 08:05:09".VersDateTimeNullable());
+            var heure = new DateTime(2024, 3, 1, 8, 5, 9, 250);
+            Assert.Equal(new TimeSpan(0, 8, 5, 9, 250), heure.VersHeure());
+            Assert.Equal(new TimeSpan(8, 5, 9), heure.VersHeure(true, false));
+            Assert.Equal(new TimeSpan(8, 5, 0), heure.VersHeure(false));
         }
 
         [Theory]
