@@ -13,6 +13,15 @@ namespace Welteria.Tools
     [XmlRoot("dictionary")]
     public class Dictionnaire<TKey, TValue> : Dictionary<TKey, TValue>, IXmlSerializable, ISerializable
     {
+        public Dictionnaire()
+        {
+        }
+
+        protected Dictionnaire(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         // !!Le dictionnaire renvoyé  n'est pas clairement rond si les valeurs sont les mêmes!!
         public Dictionnaire<TValue, TKey> Inverser()
         {

@@ -1,6 +1,6 @@
 /*
- * Reads and assigns appSettings entries by key through ConfigurationManager.AppSettings; a missing
- * key reads as null.
+ * Reads appSettings entries by key through ConfigurationManager.AppSettings, a missing key reading
+ * as null; writes them into the program's configuration file, then reads that section again.
  */
 namespace Welteria.Tools
 {
@@ -16,7 +16,11 @@ namespace Welteria.Tools
 
         public static void AppSettingsEcrire(string rubrique, string valeur)
         {
-            ConfigurationManager.AppSettings[rubrique] = valeur;
+            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            config.AppSettings.Settings.Remove(rubrique);
+            config.AppSettings.Settings.Add(rubrique, valeur);
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
         }
     }
 }

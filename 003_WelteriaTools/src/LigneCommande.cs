@@ -68,7 +68,7 @@ namespace Welteria.Tools
 
 			// Expression regulière pour valider sur les lignes sont du
 			// type : -option val | /option=val | --option:val.
-			var regexEngine = new Regex("^-{1,2}|^/|=|:", options);
+			var regexEngine = new Regex("^-{1,2}|^/|(?<=^(?:-{1,2}|/)[^=:]*)[=:]", options);
 			// Autre expression qui permet de sauter les quote de la ligne.
 			var trimEngine = new Regex(@"^['""]?(.*?)['""]?$", options);
 			String currentParam = null; // On initialise la valeur.

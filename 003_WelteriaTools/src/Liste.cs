@@ -35,14 +35,14 @@ namespace Welteria.Tools
             DataTable dataTable = new DataTable();
 
             foreach (PropertyInfo item in typeof(T).GetProperties())
-                dataTable.Columns.Add(new DataColumn(item.Name, item.PropertyType));
+                dataTable.Columns.Add(new DataColumn(item.Name, Nullable.GetUnderlyingType(item.PropertyType) ?? item.PropertyType));
 
             foreach (T thisItem in this)
             {
                 DataRow dataRow = dataTable.NewRow();
 
                 foreach (PropertyInfo item in typeof(T).GetProperties())
-                    dataRow[item.Name] = item.GetValue(thisItem, null);
+                    dataRow[item.Name] = item.GetValue(thisItem, null) ?? DBNull.Value;
 
                 dataTable.Rows.Add(dataRow);
             }
@@ -161,7 +161,7 @@ namespace Welteria.Tools
 
             // When nothing matches, the item is appended at the end; otherwise it takes the
             // matched item's index and pushes that item one place down.
-            if (o == null)
+            if (!Contains(o) || !match(o))
                 Add(item);
             else
                 Insert(IndexOf(o), item);
@@ -303,8 +303,8 @@ namespace Welteria.Tools
         protected override int FindCore(PropertyDescriptor prop, object key)
         {
             // Scans every item and compares the property value with key through Equals; null
-            // values never match. Returns 0 on any match, not an item's index, and -1 otherwise,
-            // leaving every matching index in selectedIndices.
+            // values never match. Returns the index of the first match, and -1 otherwise, leaving
+            // every matching index in selectedIndices.
             PropertyInfo propInfo = typeof(T).GetProperty(prop.Name);
 
 			int position = -1;
@@ -323,7 +323,7 @@ namespace Welteria.Tools
                     if (propInfo.GetValue(item, null) != null &&
                         propInfo.GetValue(item, null).Equals(key)) 
 					{
-                        position = 0;
+                        if (position < 0) position = i;
 						
                         selectedIndices.Add (i);
                     }
@@ -462,6 +462,14 @@ namespace Welteria.Tools
             // Does nothing if no property sort has ever run.
             if (unsortedList != null)
             {
+                // Items deleted since the sort leave the saved order, items added since go at its
+                // end, so it holds the same items as the list.
+                for (int i = unsortedList.Count - 1; i >= 0; i--)
+                    if (!Contains((T)unsortedList[i])) unsortedList.RemoveAt(i);
+
+                foreach (T item in Items)
+                    if (!unsortedList.Contains(item)) unsortedList.Add(item);
+
                 for (int i = 0; i < unsortedList.Count; i++)
                 {
                     // The saved items are written back by position through the indexer.

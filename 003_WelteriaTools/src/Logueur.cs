@@ -49,20 +49,21 @@ namespace Welteria.Tools
          switch (mode)
          {
             case ModeEffacer.Session:
+               effacer = true;
                break;
 
             case ModeEffacer.Jour:
-               effacer = _fichier.Existe() && ((DateTime)(_fichier.DateModif)).DayOfYear == DateHeure.Maintenant.DayOfYear;
+               effacer = _fichier.Existe() && ((DateTime)(_fichier.DateModif)).DayOfYear != DateHeure.Maintenant.DayOfYear;
                break;
 
             case ModeEffacer.Jamais:
-               effacer = true;
+               effacer = false;
                break;
          }
 
          try
          {
-            var fluxNomage = new FileStream(nomFichier, effacer ? FileMode.Create : FileMode.Append, FileAccess.ReadWrite);
+            var fluxNomage = new FileStream(nomFichier, effacer ? FileMode.Create : FileMode.OpenOrCreate, FileAccess.ReadWrite);
 
             _streamReader = new StreamReader(fluxNomage);
             _streamWriter = new StreamWriter(fluxNomage);

@@ -116,7 +116,8 @@ namespace Welteria.Tools
                 var _listeErreurs = new ListeString();
 
                 foreach ( CompilerError _erreur in Resultat.Errors )
-                    _listeErreurs.Add( _erreur.ErrorText );
+                    if ( !_erreur.IsWarning )
+                        _listeErreurs.Add( _erreur.ErrorText );
 
                 DataOut = string.Join( "\r\n", _listeErreurs );
                 CompilationOk = ( _listeErreurs.Count == 0 );

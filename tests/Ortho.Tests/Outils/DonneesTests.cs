@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -108,6 +110,25 @@ namespace Ortho.Tests.Outils
             Assert.False(rep.Existe());
         }
 
+        [Fact]
+        public void LogueurGardeOuEfface()
+        {
+            Directory.CreateDirectory(_rep);
+            string nom = Chemin("ortho.log");
+            foreach (var mode in new[] { Logueur.ModeEffacer.Jamais, Logueur.ModeEffacer.Jamais, Logueur.ModeEffacer.Jour })
+                new Logueur(nom, mode).Dispose();
+            Assert.Equal(3, File.ReadAllText(nom).Split(new[] { "--- Session" }, StringSplitOptions.None).Length - 1);
+            new Logueur(nom).Dispose();
+            Assert.Equal(1, File.ReadAllText(nom).Split(new[] { "--- Session" }, StringSplitOptions.None).Length - 1);
+        }
+
+        [Fact]
+        public void FichierConfigEcritDansLeFichier()
+        {
+            FichierConfig.AppSettingsEcrire("EssaiTests", "valeur");
+            Assert.Equal("valeur", ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["EssaiTests"].Value);
+        }
+
         // ---------------------------------------------------------------- Liste et ListeFiltree
 
         [Fact]
@@ -121,6 +142,12 @@ namespace Ortho.Tests.Outils
             liste.AddBefore(liste[0], new Personne { Nom = "Ana", Age = 6 });
             Assert.Equal("Ana,Adam,Léo,Max,Zoé", string.Join(",", liste));
             Assert.Equal(5, liste.ToDataTable().Rows.Count);
+            var entiers = new Liste<int> { 1, 2 };
+            entiers.Insert(e => e > 5, 9);
+            Assert.Equal(new[] { 1, 2, 9 }, entiers);
+            var table = new Liste<KeyValuePair<string, int?>> { new KeyValuePair<string, int?>("a", null) }.ToDataTable();
+            Assert.Equal(typeof(int), table.Columns["Value"].DataType);
+            Assert.Equal(DBNull.Value, table.Rows[0]["Value"]);
         }
 
         [Fact]
@@ -134,6 +161,12 @@ namespace Ortho.Tests.Outils
             liste.RemoveSort();
             Assert.Equal("Zoé,Adam,Léo,Ana", string.Join(",", liste));
             Assert.Equal(new[] { 0, 2 }, liste.Find("Age", 9));
+            Assert.Equal(2, ((IBindingList)liste).Find(TypeDescriptor.GetProperties(typeof(Personne))["Nom"], "Léo"));
+            liste.ApplySort("Nom", ListSortDirection.Ascending);
+            liste.RemoveAt(0);
+            liste.Add(new Personne { Nom = "Max", Age = 5 });
+            liste.RemoveSort();
+            Assert.Equal("Zoé,Léo,Ana,Max", string.Join(",", liste));
             Assert.Null(liste.Find("Age", 99));
             Assert.Null(liste.Find("Inconnue", 9));
             Assert.Throws<NotSupportedException>(() => liste.ApplySort("Inconnue", ListSortDirection.Ascending));
@@ -192,6 +225,8 @@ namespace Ortho.Tests.Outils
             var relue = Serialisation.DeserialiserDepuisFichier<Personne>(nom, format);
             Assert.Equal("Léa", relue.Nom);
             Assert.Equal(8, relue.Age);
+            Serialisation.SerialiserVersFichier(new Dictionnaire<string, int> { { "Léa", 8 } }, nom, format);
+            Assert.Equal(8, Serialisation.DeserialiserDepuisFichier<Dictionnaire<string, int>>(nom, format)["Léa"]);
         }
 
         [Fact]
@@ -219,6 +254,8 @@ namespace Ortho.Tests.Outils
                 Assert.Equal(string.Empty, ligne["muet"]);
                 Assert.Equal("1", ligne["x"]);
                 Assert.Equal(string.Empty, ligne["absent"]);
+                LigneCommande.LigneSysteme = @"C:\Ortho\ortho.exe -liste C:\listes\animaux.txt";
+                Assert.Equal(@"C:\listes\animaux.txt", new LigneCommande()["liste"]);
             }
             finally
             {
@@ -300,10 +337,12 @@ namespace Ortho.Tests.Outils
             "namespace Essai { public static class Calcul { public static string DataIn { get; set; } public static string DataOut { get; set; }\r\n" +
             "public static void Execute() { DataOut = CORPS; } } }\r\n";
 
-        [Fact]
-        public void ScriptCompileEtExecute()
+        [Theory]
+        [InlineData("DataIn.ToUpper()")]
+        [InlineData("DataIn.ToUpper(); int inutile = 0")]
+        public void ScriptCompileEtExecute(string corps)
         {
-            var script = new Script(SOURCE.Replace("CORPS", "DataIn.ToUpper()"), "bonjour");
+            var script = new Script(SOURCE.Replace("CORPS", corps), "bonjour");
             script.Compiler();
             Assert.True(script.CompilationOk, script.DataOut);
             script.Executer();
