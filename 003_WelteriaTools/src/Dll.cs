@@ -50,6 +50,7 @@ namespace Welteria.Tools
                 return;
 
             FreeLibrary(_handle);
+            _handle = IntPtr.Zero;
         }
 
         // Appeler cette fonction sur chaque fonction de la dll faire des appels 

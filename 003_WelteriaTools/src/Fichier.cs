@@ -525,7 +525,10 @@ namespace Welteria.Tools
 
                 using (var file = new FileStream(nomFichier, FileMode.Open, FileAccess.Read))
                 {
-                    return Image.FromStream(file);
+                    // The image reads its stream as long as it lives, so it gets a copy in memory.
+                    var memoire = new MemoryStream();
+                    file.CopyTo(memoire);
+                    return Image.FromStream(memoire);
                 }
             }
             catch
