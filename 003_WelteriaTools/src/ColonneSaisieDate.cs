@@ -23,7 +23,7 @@ namespace Welteria.Tools
 			{
 				// Ensure that the cell used for the template is a CelluleDate.
 				if (value != null &&
-					!value.GetType().IsAssignableFrom(typeof(CelluleDate)))
+					!typeof(CelluleDate).IsAssignableFrom(value.GetType()))
 				{
 					throw new InvalidCastException("Must be a CelluleDate");
 				}

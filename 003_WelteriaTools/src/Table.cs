@@ -483,7 +483,7 @@ namespace Welteria.Tools
 		{
 			int index = 0;
 			while (index < this.Rows.Count &&
-				   !ExtensionString.InferieurStrict(cherche, this.Rows[index].Cells[colonne.Index].Value.ToString()))
+				   !ExtensionString.InferieurStrict(cherche, Convert.ToString(this.Rows[index].Cells[colonne.Index].Value)))
 			{
 				index++;
 			}

@@ -28,7 +28,7 @@ namespace Welteria.Tools
         {
             get { try {
                 int index = (DataGridView as Table).SelectedIndex;
-                return (0 <= index && index < DataGridView.Rows.Count) ? (string)DataGridView.Rows[index].Cells[this.Index].Value : string.Empty;
+                return (0 <= index && index < DataGridView.Rows.Count) ? Convert.ToString(DataGridView.Rows[index].Cells[this.Index].Value) : string.Empty;
                 } catch { return string.Empty; } }
             set { try { DataGridView.Rows[(DataGridView as Table).SelectedIndex].Cells[this.Index].Value = value; } catch { } }
         }
@@ -186,7 +186,7 @@ namespace Welteria.Tools
             get
             {
                 DataGridViewCheckBoxCell cellule = this.DataGridView.CurrentRow.Cells[this.Index] as DataGridViewCheckBoxCell;
-                return (cellule.Value == cellule.TrueValue) ? true : false;
+                return Equals(cellule.Value, cellule.TrueValue ?? true) ? true : false;
             }
             set
             {

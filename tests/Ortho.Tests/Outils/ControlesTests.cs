@@ -197,6 +197,8 @@ namespace Ortho.Tests.Outils
             Assert.Equal(-1, table.Chercher(colonne, "avion"));
             Assert.Equal(0, table.PositionnerExactement(colonne, "arbre"));
             Assert.Same(mots[0], table.DataBoundItem<Mot>(0));
+            table.Rows[0].Cells[0].Value = null;
+            Assert.Equal(1, table.PositionnerAuMieux(colonne, "b"));
         }
 
         [Fact]
@@ -222,6 +224,28 @@ namespace Ortho.Tests.Outils
             int avant = selections;
             table.SelectedIndex = 1;
             Assert.Equal(avant, selections);
+        }
+
+        [Fact]
+        public void TableColonnesLisentLaLigneSelectionnee()
+        {
+            var table = new Table { Width = 200, Height = 200 };
+            var coche = new ColonneInterrupteur();
+            var date = new ColonneDate();
+            table.Columns.Add(coche);
+            table.Columns.Add(date);
+            Afficher(table);
+            table.AjouterLigneSelect(true, new DateTime(2024, 12, 25));
+            Assert.True(coche.Checked);
+            Assert.Equal(new DateTime(2024, 12, 25).ToString(), date.Value);
+
+            var saisie = new ColonneSaisieDate();
+            Assert.Throws<InvalidCastException>(() => saisie.CellTemplate = new DataGridViewTextBoxCell());
+            saisie.CellTemplate = new CelluleDateFeriee();
+        }
+
+        private class CelluleDateFeriee : CelluleDate
+        {
         }
 
         // ---------------------------------------------------------------- Combo et Interrupteur
