@@ -241,13 +241,13 @@ namespace Welteria.Tools
 					switch (b.Separateur.Type)
 					{
 						case BarreBoutonsSeparateurType.Normal:
-							b.Separateur.Location = new Point(x, 0);
+							b.Separateur.Location = new Point(allerSens ? x : x - b.Largeur, 0);
 							b.Separateur.Width = LargeurSeparateur;
 							b.Separateur.Height = Height;
 							if (!sepPrecedent)
 								if (visibleQuelquechose)
 
-									x += b.Largeur;
+									x += allerSens ? b.Largeur : -b.Largeur;
 							sepPrecedent = true;
 							break;
 						case BarreBoutonsSeparateurType.Droite:

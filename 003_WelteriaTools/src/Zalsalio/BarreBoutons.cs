@@ -56,11 +56,12 @@ namespace Zalsalio
             {
                 _boutons.Add(new BarreBouton(this, bouton));
             }
-            if (boutons.Length > 0)
+            Control controlFenetre = boutons.FirstOrDefault(b => b != null);
+            if (controlFenetre != null)
             {
-                // Climbs from the first given button to the ancestor that sits directly inside a
-                // Fenetre or Panneau. If neither is found, no Load handler is attached.
-                Control controlFenetre = boutons[0];
+                // Climbs from the first given button that is not a separator to the ancestor that
+                // sits directly inside a Fenetre or Panneau. If neither is found, no Load handler
+                // is attached.
                 while(controlFenetre.Parent != null && !(controlFenetre.Parent is Fenetre) && !(controlFenetre.Parent is Panneau)) controlFenetre = controlFenetre.Parent;
                 if (controlFenetre.Parent is Fenetre)
                 {

@@ -297,14 +297,20 @@ namespace Ortho.Tests.Outils
             var nouveau = new Bouton { Text = "Nouveau", HotKey = Keys.F2 };
             var modifier = new Bouton { Text = "Modifier" };
             var fermer = new Bouton { Text = "Fermer" };
+            var aide = new Bouton { Text = "Aide" };
+            var separateur = new BarreBoutonsSeparateur();
             barre.Controls.Add(nouveau);
             barre.Controls.Add(modifier);
             barre.Controls.Add(new BarreBoutonsSeparateur { Type = BarreBoutonsSeparateurType.Droite });
+            barre.Controls.Add(aide);
+            barre.Controls.Add(separateur);
             barre.Controls.Add(fermer);
             Afficher(barre);
             Assert.Equal(0, nouveau.Left);
             Assert.Equal(nouveau.Right - 1, modifier.Left);
             Assert.Equal(barre.Width, fermer.Right);
+            Assert.Equal(fermer.Left, separateur.Right);
+            Assert.Equal(separateur.Left + 1, aide.Right);
 
             barre.Invisibles(nouveau);
             Assert.Equal(0, modifier.Left);
@@ -314,6 +320,17 @@ namespace Ortho.Tests.Outils
             Assert.Equal(Keys.F2, nouveau.HotKey);
             barre.Inactifs(modifier);
             Assert.True(modifier.Top < -10000);
+        }
+
+        [Fact]
+        public void BarreBoutonsCommenceParUnSeparateur()
+        {
+            var premier = new Bouton { Text = "Premier", Width = 80 };
+            var second = new Bouton { Text = "Second", Width = 80, Left = 300 };
+            Afficher(premier, second);
+            var barre = new Zalsalio.BarreBoutons(Zalsalio.BarreBoutonsSens.DepuisGauche, null, premier, second);
+            barre.Positionner();
+            Assert.Equal(premier.Right - 1, second.Left);
         }
 
         // ---------------------------------------------------------------- Clavier virtuel
