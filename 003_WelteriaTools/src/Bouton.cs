@@ -176,7 +176,7 @@ namespace Welteria.Tools
                         TouchHandler.TouchUp -= TraiterTouchUp;
                     }
                 }
-                else
+                else if (_repeteDelaiInitial == 0)
                 {
                     MouseDown += TraiterMouseDown;
                     MouseUp += TraiterMouseUp;
@@ -270,6 +270,7 @@ namespace Welteria.Tools
 
         private void TraiterMouseDown(object sender, MouseEventArgs e)
         {
+            TraiterMouseUp(sender, e);
             _repeteTimer = new Timer();
             _repeteTimer.Tick += delegate(object senderTick, EventArgs eTick)
             {
@@ -288,6 +289,12 @@ namespace Welteria.Tools
             _repeteTimer.Stop();
             _repeteTimer.Dispose();
             _repeteTimer = null;
+        }
+        protected override void OnClick(EventArgs e)
+        {
+            // Minuteur en marche : clic du relâchement, déjà donné par l'appui et ses répétitions
+            if (_repeteTimer == null || !_repeteTimer.Enabled)
+                base.OnClick(e);
         }
 
         #region IToolsControle

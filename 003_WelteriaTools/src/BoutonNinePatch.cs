@@ -46,6 +46,8 @@ namespace Welteria.Tools
         {
             get 
             {
+                if (_backgroundImage != null)
+                    _backgroundImage.Dispose();
                 _backgroundImage = ConstruireBackgroundImage();
                 return _backgroundImage;
             }
@@ -57,6 +59,7 @@ namespace Welteria.Tools
         #endregion
         public BoutonNinePatch() : base()
         {
+            NbEtats = 1;
             NinePatchCentre = true;
             MouseEnter += (sender, e) => dr(sender, e);
             SetStyle(ControlStyles.ResizeRedraw, true);

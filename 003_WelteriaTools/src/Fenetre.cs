@@ -53,7 +53,7 @@ namespace Welteria.Tools
         [Browsable(true), DefaultValue(RestaurerPositionMode.Aucun)]
         public virtual RestaurerPositionMode RestaurerPosition { get; set; }
         /// <summary>Obtient ou définit si la fenêtre permet de changer sa taille avec la souris comme une fenêtre windows normale</summary>
-        [Browsable(true), DefaultValue(true)]
+        [Browsable(true), DefaultValue(false)]
         public virtual bool Redimensionnable { get { return _redimensionnable; } set { _redimensionnable = value; FormBorderStyle = _redimensionnable == false ? System.Windows.Forms.FormBorderStyle.FixedSingle : System.Windows.Forms.FormBorderStyle.Sizable; } }
         private bool _redimensionnable = true;
         /// <summary>Est à True dans le handler de FormClosing si la fermeture vient du bouton système</summary>
@@ -66,7 +66,7 @@ namespace Welteria.Tools
         [DefaultValue(FormStartPosition.CenterParent)]
         protected new FormStartPosition StartPosition { get { return base.StartPosition; } set { base.StartPosition = value; } }
         /// <summary>Obtient ou définit si la fenêtre doit rester disponible même quand une fenêtre modale est ouverte par-dessus</summary>
-        [Browsable(true), Description("Obtient ou définit si la fenêtre doit rester disponible même quand une fenêtre modale est ouverte par-dessus"), DefaultValue(true)]
+        [Browsable(true), Description("Obtient ou définit si la fenêtre doit rester disponible même quand une fenêtre modale est ouverte par-dessus"), DefaultValue(false)]
         public bool ToujoursDisponible { get; set; }
 
         /// <summary>Vrai si la fenetre est dans AllForms et qu'elle n'est pas en cours de fermeture</summary>

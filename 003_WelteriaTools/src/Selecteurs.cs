@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -84,7 +85,7 @@ namespace Welteria.Tools
             {
             get
                 {
-                return index < 1 || index > Controls.Count ? null : Controls[index - 1] as Selecteur;
+                return index < 1 ? null : Controls.OfType<Selecteur>().ElementAtOrDefault(index - 1);
                 }
             }
 

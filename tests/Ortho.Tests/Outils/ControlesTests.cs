@@ -333,6 +333,68 @@ namespace Ortho.Tests.Outils
             Assert.Equal(premier.Right - 1, second.Left);
         }
 
+        // ---------------------------------------------------------------- Boutons
+
+        /// <summary>Bouton dont un second appui (tactile) est simulé comme le ferait Windows</summary>
+        private class BoutonTactile : Bouton
+        {
+            public void Presser() { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)); }
+        }
+
+        [Fact]
+        public void BoutonRepeteUnClicParAppui()
+        {
+            var bouton = Afficher(new BoutonTactile { RepeteDelaiInitial = 300 });
+            bouton.RepeteDelaiInitial = 1000;
+            int clics = 0;
+            bouton.Click += (s, e) => clics++;
+            var centre = bouton.PointToScreen(new System.Drawing.Point(bouton.Width / 2, bouton.Height / 2));
+            Programme.Xdotool(string.Format("mousemove {0} {1} mousedown 1", centre.X, centre.Y));
+            Assert.True(Attendre(() => clics > 0));
+            Assert.Equal(1, clics);
+            bouton.Presser();
+            Programme.Xdotool("mouseup 1");
+            Assert.False(Attendre(() => clics > 2));
+        }
+
+        [Fact]
+        public void BoutonNinePatchLibereSonFondPrecedent()
+        {
+            var bouton = Afficher(new BoutonNinePatch());
+            var fond = bouton.BackgroundImage;
+            Assert.NotSame(fond, bouton.BackgroundImage);
+            Assert.Throws<ArgumentException>(() => fond.Width);
+        }
+
+        [Theory]
+        [InlineData(typeof(Fenetre), "Redimensionnable", false)]
+        [InlineData(typeof(Fenetre), "ToujoursDisponible", false)]
+        [InlineData(typeof(BoutonNinePatch), "NbEtats", 1)]
+        public void ProprieteAuDefautDeclareNonSerialisee(Type type, string nom, object valeur)
+        {
+            using (var composant = (IDisposable)Activator.CreateInstance(type))
+            {
+                var propriete = TypeDescriptor.GetProperties(composant)[nom];
+                Assert.Equal(valeur, propriete.GetValue(composant));
+                Assert.False(propriete.ShouldSerializeValue(composant));
+            }
+        }
+
+        [Fact]
+        public void SelecteursNumerotesCommeValeur()
+        {
+            var choix = new Selecteurs { Text = "Niveau" };
+            var facile = new Selecteur { Text = "Facile" };
+            var difficile = new Selecteur { Text = "Difficile" };
+            choix.Controls.Add(facile);
+            choix.Controls.Add(difficile);
+            Afficher(choix);
+            choix.Valeur = 2;
+            Assert.Same(facile, choix[1]);
+            Assert.True(choix[2].Checked);
+            Assert.Null(choix[3]);
+        }
+
         // ---------------------------------------------------------------- Clavier virtuel
 
         [Fact]
