@@ -32,6 +32,7 @@ namespace Welteria.Tools
 
             _font = control.Font;
             _pen = new Pen(control.ForeColor);
+            _brushTexte = new SolidBrush(control.ForeColor);
             _brush = new SolidBrush(control.BackColor);
 
             Debuter();

@@ -412,8 +412,9 @@ namespace Welteria.Tools
                         } finally {
                             // The bitmap and memory DC are freed even if the hook throws, as the
                             // outer finally does for the window DC.
-                            NativeMethods.DeleteObject(hBitmap);
+                            // The memory DC goes first: a bitmap still selected into it cannot be deleted.
                             NativeMethods.DeleteDC(compatDC);
+                            NativeMethods.DeleteObject(hBitmap);
                         }
                     }
                 } finally {

@@ -24,7 +24,7 @@ namespace Welteria.Tools
       var source = new Rectangle(rs.Location, rs.Size);
       var cible = new Rectangle(rd.Location, rd.Size);
       int largeur = cible.Width;
-      if ((cible.Width < 1) || (cible.Height < 1)) throw new Exception("La taille de l'image de remplissage n'est pas suffisante");
+      if ((cible.Width < 1) || (cible.Height < 1) || (rs.Width < 1) || (rs.Height < 1)) throw new Exception("La taille de l'image de remplissage n'est pas suffisante");
       while (largeur > 0)
       {
         source.Width = Math.Min(largeur, rs.Width);
@@ -190,7 +190,7 @@ namespace Welteria.Tools
           }
           if (codec == null) return null;
           var param = new EncoderParameters(1);
-          param.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, (long)compression);
+          param.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)compression);
           image.Save(ms, codec, param);
         }
         return ms.ToArray();

@@ -395,6 +395,30 @@ namespace Ortho.Tests.Outils
             Assert.Null(choix[3]);
         }
 
+        // ---------------------------------------------------------------- Dessin et images
+
+        [Fact]
+        public void DessinEcritAvantToutStylo()
+        {
+            var dessin = new Dessin(Afficher(new Panel { Width = 60, Height = 20 }));
+            dessin.TracerTexte(0, 0, "Ortho");
+        }
+
+        [Fact]
+        public void ImageJpegSelonLaQualite()
+        {
+            var image = new System.Drawing.Bitmap(64, 64);
+            var hasard = new Random(1);
+            for (int x = 0; x < 64; x++)
+                for (int y = 0; y < 64; y++)
+                    image.SetPixel(x, y, System.Drawing.Color.FromArgb(hasard.Next(256), hasard.Next(256), hasard.Next(256)));
+            Assert.True(image.ToByteArrayJpeg(10).Length < image.ToByteArrayJpeg(100).Length);
+
+            var remplissage = System.Threading.Tasks.Task.Run(() => Assert.ThrowsAny<Exception>(() =>
+                System.Drawing.Graphics.FromImage(image).RemplirAvecImage(image, new System.Drawing.Rectangle(10, 0, 0, 10), new System.Drawing.Rectangle(0, 0, 20, 20))));
+            Assert.True(remplissage.Wait(2000));
+        }
+
         // ---------------------------------------------------------------- Clavier virtuel
 
         [Fact]
