@@ -29,6 +29,10 @@ namespace Welteria.Tools
 			}
 			catch (CheckoutException ex)
 			{
+				//extraction refusée ou annulée : la transaction est annulée aussi
+				if (transaction != null)
+					transaction.Cancel();
+				transaction = null;
 				if (ex != CheckoutException.Canceled)
 				{
 					throw;

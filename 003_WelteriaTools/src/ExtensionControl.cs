@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Drawing;
 using System.Data;
+using System.ComponentModel;
 
 namespace Welteria.Tools
 {
@@ -14,6 +15,14 @@ namespace Welteria.Tools
 		{
 			FieldInfo fi = control.GetType().GetEventField(eventName);
 			if (fi == null) { return; }
+			if (!typeof(MulticastDelegate).IsAssignableFrom(fi.FieldType))
+			{
+				// Clé d'événement partagée par tous les contrôles : retirer les handlers de la liste Events de ce contrôle
+				object cle = fi.GetValue(null);
+				EventHandlerList eventHandlers = (EventHandlerList)control.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control, null);
+				eventHandlers.RemoveHandler(cle, eventHandlers[cle]);
+				return;
+			}
 			fi.SetValue(control, null);
 		}
 

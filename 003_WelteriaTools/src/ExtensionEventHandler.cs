@@ -11,7 +11,7 @@ namespace Welteria.Tools
 		public static void Clear(EventHandler eventHandler, Control control)
 		{
 			FieldInfo onTopChangedEventKey = 
-				typeof(Control).GetType().GetField(eventHandler.Method.Name, BindingFlags.Static | BindingFlags.NonPublic);
+				typeof(Control).GetField(eventHandler.Method.Name, BindingFlags.Static | BindingFlags.NonPublic);
 			object onTopChangedValue = onTopChangedEventKey.GetValue(control);
 			PropertyInfo eventsProperty = 
 				control.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);

@@ -57,7 +57,9 @@ namespace Welteria.Tools
 			StartPosition = FormStartPosition.CenterParent;
 			Message				= message;
 
-			fenMere.Focus();
+			Show();
+			if( fenMere != null )
+				fenMere.Focus();
 			Projet.TraiterEvenements();
 
 		}

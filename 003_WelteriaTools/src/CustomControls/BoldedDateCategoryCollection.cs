@@ -136,8 +136,9 @@ namespace CustomControls
             }
 
             var enumerable = items.ToList();
-            // All or nothing: if any item fails the check, none is inserted.
-            if (enumerable.Any(d => !this.CanAddItem(d)))
+            // All or nothing: if any item fails the check, or two items share a name, none is inserted.
+            if (enumerable.Any(d => !this.CanAddItem(d)) ||
+                enumerable.Select(d => d.Name).Distinct(StringComparer.OrdinalIgnoreCase).Count() < enumerable.Count)
             {
                 return;
             }

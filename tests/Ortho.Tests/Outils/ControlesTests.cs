@@ -419,6 +419,56 @@ namespace Ortho.Tests.Outils
             Assert.True(remplissage.Wait(2000));
         }
 
+        // ---------------------------------------------------------------- Événements, attente, catégories
+
+        /// <summary>Contrôle dont l'événement est rangé dans sa liste Events sous une clé partagée</summary>
+        private class BoutonChoix : Button
+        {
+            private static readonly object EVENT_CHOIX = new object();
+            public event EventHandler Choix { add { Events.AddHandler(EVENT_CHOIX, value); } remove { Events.RemoveHandler(EVENT_CHOIX, value); } }
+            public void Choisir() { (Events[EVENT_CHOIX] as EventHandler)?.Invoke(this, EventArgs.Empty); }
+        }
+
+        [Fact]
+        public void SupprimerEventNeTouchePasLesAutresControles()
+        {
+            var premier = new BoutonChoix();
+            var second = new BoutonChoix();
+            int choix = 0;
+            premier.Choix += (s, e) => choix++;
+            second.Choix += (s, e) => choix += 10;
+            premier.SupprimerEvent("Choix");
+            premier.Choisir();
+            second.Choisir();
+            Assert.Equal(10, choix);
+        }
+
+        [Fact]
+        public void FenAttenteAfficheeAvecOuSansMere()
+        {
+            using (var mere = new Fenetre())
+            {
+                mere.Show();
+                FenAttente.Debuter("Chargement", mere);
+                Assert.True(Application.OpenForms.OfType<FenAttente>().Single().Visible);
+                Assert.False(mere.Enabled);
+                FenAttente.Terminer();
+                Assert.Empty(Application.OpenForms.OfType<FenAttente>());
+                Assert.True(mere.Enabled);
+            }
+            FenAttente.Debuter("Chargement", null);
+            FenAttente.Terminer();
+        }
+
+        [Fact]
+        public void CategoriesInsereesSansDoublon()
+        {
+            var categories = new CustomControls.BoldedDateCategoryCollection(null);
+            categories.Add(new CustomControls.BoldedDateCategory("Vacances"));
+            categories.InsertRange(0, new[] { new CustomControls.BoldedDateCategory("Fête"), new CustomControls.BoldedDateCategory("FÊTE") });
+            Assert.Single(categories);
+        }
+
         // ---------------------------------------------------------------- Clavier virtuel
 
         [Fact]
