@@ -197,6 +197,8 @@ namespace Ortho.Tests.Outils
             Assert.Equal(-1, table.Chercher(colonne, "avion"));
             Assert.Equal(0, table.PositionnerExactement(colonne, "arbre"));
             Assert.Same(mots[0], table.DataBoundItem<Mot>(0));
+            table.Rows[0].Cells[0].Value = null;
+            Assert.Equal(1, table.PositionnerAuMieux(colonne, "b"));
         }
 
         [Fact]
@@ -222,6 +224,28 @@ namespace Ortho.Tests.Outils
             int avant = selections;
             table.SelectedIndex = 1;
             Assert.Equal(avant, selections);
+        }
+
+        [Fact]
+        public void TableColonnesLisentLaLigneSelectionnee()
+        {
+            var table = new Table { Width = 200, Height = 200 };
+            var coche = new ColonneInterrupteur();
+            var date = new ColonneDate();
+            table.Columns.Add(coche);
+            table.Columns.Add(date);
+            Afficher(table);
+            table.AjouterLigneSelect(true, new DateTime(2024, 12, 25));
+            Assert.True(coche.Checked);
+            Assert.Equal(new DateTime(2024, 12, 25).ToString(), date.Value);
+
+            var saisie = new ColonneSaisieDate();
+            Assert.Throws<InvalidCastException>(() => saisie.CellTemplate = new DataGridViewTextBoxCell());
+            saisie.CellTemplate = new CelluleDateFeriee();
+        }
+
+        private class CelluleDateFeriee : CelluleDate
+        {
         }
 
         // ---------------------------------------------------------------- Combo et Interrupteur
@@ -273,14 +297,20 @@ namespace Ortho.Tests.Outils
             var nouveau = new Bouton { Text = "Nouveau", HotKey = Keys.F2 };
             var modifier = new Bouton { Text = "Modifier" };
             var fermer = new Bouton { Text = "Fermer" };
+            var aide = new Bouton { Text = "Aide" };
+            var separateur = new BarreBoutonsSeparateur();
             barre.Controls.Add(nouveau);
             barre.Controls.Add(modifier);
             barre.Controls.Add(new BarreBoutonsSeparateur { Type = BarreBoutonsSeparateurType.Droite });
+            barre.Controls.Add(aide);
+            barre.Controls.Add(separateur);
             barre.Controls.Add(fermer);
             Afficher(barre);
             Assert.Equal(0, nouveau.Left);
             Assert.Equal(nouveau.Right - 1, modifier.Left);
             Assert.Equal(barre.Width, fermer.Right);
+            Assert.Equal(fermer.Left, separateur.Right);
+            Assert.Equal(separateur.Left + 1, aide.Right);
 
             barre.Invisibles(nouveau);
             Assert.Equal(0, modifier.Left);
@@ -290,6 +320,153 @@ namespace Ortho.Tests.Outils
             Assert.Equal(Keys.F2, nouveau.HotKey);
             barre.Inactifs(modifier);
             Assert.True(modifier.Top < -10000);
+        }
+
+        [Fact]
+        public void BarreBoutonsCommenceParUnSeparateur()
+        {
+            var premier = new Bouton { Text = "Premier", Width = 80 };
+            var second = new Bouton { Text = "Second", Width = 80, Left = 300 };
+            Afficher(premier, second);
+            var barre = new Zalsalio.BarreBoutons(Zalsalio.BarreBoutonsSens.DepuisGauche, null, premier, second);
+            barre.Positionner();
+            Assert.Equal(premier.Right - 1, second.Left);
+        }
+
+        // ---------------------------------------------------------------- Boutons
+
+        /// <summary>Bouton dont un second appui (tactile) est simulé comme le ferait Windows</summary>
+        private class BoutonTactile : Bouton
+        {
+            public void Presser() { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)); }
+        }
+
+        [Fact]
+        public void BoutonRepeteUnClicParAppui()
+        {
+            var bouton = Afficher(new BoutonTactile { RepeteDelaiInitial = 300 });
+            bouton.RepeteDelaiInitial = 1000;
+            int clics = 0;
+            bouton.Click += (s, e) => clics++;
+            var centre = bouton.PointToScreen(new System.Drawing.Point(bouton.Width / 2, bouton.Height / 2));
+            Programme.Xdotool(string.Format("mousemove {0} {1} mousedown 1", centre.X, centre.Y));
+            Assert.True(Attendre(() => clics > 0));
+            Assert.Equal(1, clics);
+            bouton.Presser();
+            Programme.Xdotool("mouseup 1");
+            Assert.False(Attendre(() => clics > 2));
+        }
+
+        [Fact]
+        public void BoutonNinePatchLibereSonFondPrecedent()
+        {
+            var bouton = Afficher(new BoutonNinePatch());
+            var fond = bouton.BackgroundImage;
+            Assert.NotSame(fond, bouton.BackgroundImage);
+            Assert.Throws<ArgumentException>(() => fond.Width);
+        }
+
+        [Theory]
+        [InlineData(typeof(Fenetre), "Redimensionnable", false)]
+        [InlineData(typeof(Fenetre), "ToujoursDisponible", false)]
+        [InlineData(typeof(BoutonNinePatch), "NbEtats", 1)]
+        public void ProprieteAuDefautDeclareNonSerialisee(Type type, string nom, object valeur)
+        {
+            using (var composant = (IDisposable)Activator.CreateInstance(type))
+            {
+                var propriete = TypeDescriptor.GetProperties(composant)[nom];
+                Assert.Equal(valeur, propriete.GetValue(composant));
+                Assert.False(propriete.ShouldSerializeValue(composant));
+            }
+        }
+
+        [Fact]
+        public void SelecteursNumerotesCommeValeur()
+        {
+            var choix = new Selecteurs { Text = "Niveau" };
+            var facile = new Selecteur { Text = "Facile" };
+            var difficile = new Selecteur { Text = "Difficile" };
+            choix.Controls.Add(facile);
+            choix.Controls.Add(difficile);
+            Afficher(choix);
+            choix.Valeur = 2;
+            Assert.Same(facile, choix[1]);
+            Assert.True(choix[2].Checked);
+            Assert.Null(choix[3]);
+        }
+
+        // ---------------------------------------------------------------- Dessin et images
+
+        [Fact]
+        public void DessinEcritAvantToutStylo()
+        {
+            var dessin = new Dessin(Afficher(new Panel { Width = 60, Height = 20 }));
+            dessin.TracerTexte(0, 0, "Ortho");
+        }
+
+        [Fact]
+        public void ImageJpegSelonLaQualite()
+        {
+            var image = new System.Drawing.Bitmap(64, 64);
+            var hasard = new Random(1);
+            for (int x = 0; x < 64; x++)
+                for (int y = 0; y < 64; y++)
+                    image.SetPixel(x, y, System.Drawing.Color.FromArgb(hasard.Next(256), hasard.Next(256), hasard.Next(256)));
+            Assert.True(image.ToByteArrayJpeg(10).Length < image.ToByteArrayJpeg(100).Length);
+
+            var remplissage = System.Threading.Tasks.Task.Run(() => Assert.ThrowsAny<Exception>(() =>
+                System.Drawing.Graphics.FromImage(image).RemplirAvecImage(image, new System.Drawing.Rectangle(10, 0, 0, 10), new System.Drawing.Rectangle(0, 0, 20, 20))));
+            Assert.True(remplissage.Wait(2000));
+        }
+
+        // ---------------------------------------------------------------- Événements, attente, catégories
+
+        /// <summary>Contrôle dont l'événement est rangé dans sa liste Events sous une clé partagée</summary>
+        private class BoutonChoix : Button
+        {
+            private static readonly object EVENT_CHOIX = new object();
+            public event EventHandler Choix { add { Events.AddHandler(EVENT_CHOIX, value); } remove { Events.RemoveHandler(EVENT_CHOIX, value); } }
+            public void Choisir() { (Events[EVENT_CHOIX] as EventHandler)?.Invoke(this, EventArgs.Empty); }
+        }
+
+        [Fact]
+        public void SupprimerEventNeTouchePasLesAutresControles()
+        {
+            var premier = new BoutonChoix();
+            var second = new BoutonChoix();
+            int choix = 0;
+            premier.Choix += (s, e) => choix++;
+            second.Choix += (s, e) => choix += 10;
+            premier.SupprimerEvent("Choix");
+            premier.Choisir();
+            second.Choisir();
+            Assert.Equal(10, choix);
+        }
+
+        [Fact]
+        public void FenAttenteAfficheeAvecOuSansMere()
+        {
+            using (var mere = new Fenetre())
+            {
+                mere.Show();
+                FenAttente.Debuter("Chargement", mere);
+                Assert.True(Application.OpenForms.OfType<FenAttente>().Single().Visible);
+                Assert.False(mere.Enabled);
+                FenAttente.Terminer();
+                Assert.Empty(Application.OpenForms.OfType<FenAttente>());
+                Assert.True(mere.Enabled);
+            }
+            FenAttente.Debuter("Chargement", null);
+            FenAttente.Terminer();
+        }
+
+        [Fact]
+        public void CategoriesInsereesSansDoublon()
+        {
+            var categories = new CustomControls.BoldedDateCategoryCollection(null);
+            categories.Add(new CustomControls.BoldedDateCategory("Vacances"));
+            categories.InsertRange(0, new[] { new CustomControls.BoldedDateCategory("Fête"), new CustomControls.BoldedDateCategory("FÊTE") });
+            Assert.Single(categories);
         }
 
         // ---------------------------------------------------------------- Clavier virtuel
