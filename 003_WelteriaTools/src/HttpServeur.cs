@@ -1,4 +1,5 @@
 namespace Welteria.Tools {
+    using System;
     using System.IO;
     using System.Net;
     using System.Text;
@@ -58,7 +59,11 @@ namespace Welteria.Tools {
         private void Attendre() {
             while (true) {
                 HttpListenerContext context = listener.GetContext();
-                Traiter(context);
+                try {
+                    Traiter(context);
+                } catch (Exception) {
+                    context.Response.Abort();
+                }
             }
         }
 
@@ -71,6 +76,8 @@ namespace Welteria.Tools {
                 ||
                 (!methode.Dans("GET", "POST"))
                 )  {
+                contexte.Response.StatusCode = (int)HttpStatusCode.MethodNotAllowed;
+                contexte.Response.Close();
                 return;
             }
             using (BinaryReader reader = new BinaryReader(contexte.Request.InputStream)) {

@@ -15,6 +15,8 @@ namespace Ortho.Tests.Outils
         {
             public override void Executer(HttpListenerContext contexte, byte[] data)
             {
+                if (contexte.Request.Url.AbsolutePath == "/erreur")
+                    throw new System.InvalidOperationException("erreur");
                 string texte = contexte.Request.HttpMethod + " " + contexte.Request.Url.AbsolutePath + " " + Encoding.GetEncoding(1252).GetString(data);
                 Repondre(contexte, Encoding.GetEncoding(1252).GetBytes(texte + new string('.', 500)));
             }
@@ -43,6 +45,19 @@ namespace Ortho.Tests.Outils
             Assert.StartsWith("GET /mots ", http.Reponse);
             Assert.True(http.ExecuterRequetePost(Url + "joueur", "nom=Léa"), http.MsgErreur);
             Assert.StartsWith("POST /joueur nom=Léa.", http.Reponse);
+        }
+
+        [Fact]
+        public void MethodeRefuseeEtErreurDuServeur()
+        {
+            var requete = (HttpWebRequest)WebRequest.Create(Url);
+            requete.Method = "DELETE";
+            requete.Timeout = 5000;
+            var ex = Assert.Throws<WebException>(() => requete.GetResponse().Close());
+            Assert.Equal(HttpStatusCode.MethodNotAllowed, ((HttpWebResponse)ex.Response).StatusCode);
+            var http = new Http();
+            http.ExecuterRequeteGet(Url + "erreur");
+            Assert.True(http.ExecuterRequeteGet(Url + "mots"), http.MsgErreur);
         }
 
         [Fact]
