@@ -324,8 +324,8 @@ namespace Ortho
 
         /// <summary>
         /// Rewrites the whole file only for lists flagged Modif: the header first, then one phrase
-        /// per line, joined with CRLF. The flag is cleared after the attempt, even when the write
-        /// failed and an error was shown.
+        /// per line, joined with CRLF. The flag is cleared once the file is written; when the write
+        /// fails, an error is shown and the list stays flagged for the next save.
         /// </summary>
         private void Enregistrer(ListeMots listeMots)
         {
@@ -338,12 +338,12 @@ namespace Ortho
             try
             {
                 ObtenirFichier(listeMots).EcrireTout(header + "\r\n" + string.Join("\r\n", listeMots.Phrases));
+                listeMots.Modif = false;
             }
             catch (Exception e)
             {
                 ControleurPrincipal.Erreur(Txt.ListeMotsErreurEnregistrement.Chaine(e.Message));
             }
-            listeMots.Modif = false;
         }
 
         public void EnregistrerTout()

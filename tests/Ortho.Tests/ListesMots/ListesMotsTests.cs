@@ -93,6 +93,30 @@ namespace Ortho.Tests.ListesMots
         }
 
         [Fact]
+        public void UneListeNonEcriteResteAEnregistrer()
+        {
+            var liste = new ListeMots { Titre = "Bloquee", Modif = true };
+            var listes = (Metier.ListesMots)Programme.Champ(ControleurListesMots.Instance, "_listesMots");
+            Directory.CreateDirectory(Dossier + "Bloquee.txt");
+            Programme.Executer(() => listes.Add(liste));
+            try
+            {
+                Programme.Lancer(() => ControleurListesMots.Instance.EnregistrerTout());
+                Assert.StartsWith(Txt.ListeMotsErreurEnregistrement.Chaine(string.Empty), Programme.LireMessage());
+                Directory.Delete(Dossier + "Bloquee.txt");
+                Programme.Executer(() => ControleurListesMots.Instance.EnregistrerTout());
+                Assert.True(File.Exists(Dossier + "Bloquee.txt"));
+            }
+            finally
+            {
+                Programme.Executer(() => listes.Remove(liste));
+                if (Directory.Exists(Dossier + "Bloquee.txt"))
+                    Directory.Delete(Dossier + "Bloquee.txt");
+                File.Delete(Dossier + "Bloquee.txt");
+            }
+        }
+
+        [Fact]
         public void LEnteteDuFichierDonneDatesEtEtat()
         {
             File.WriteAllText(Dossier + "Entete.txt", "; [ CreationDateTime = 2020-01-02 03:04:05 , inconnu=1, STATUS=0 ]\r\n\r\n mot \r\n", Encoding.GetEncoding(1252));
