@@ -86,6 +86,7 @@ namespace Ortho
             {
                 this.libMotsJoues.Text = this.libMotsJustes.Text = this.libMotsErreurs.Text = this.libMotsPourcent.Text = String.Empty;
                 this.tabParties.DataSource = null;
+                this.tabMots.DataSource = null;
                 return;
             }
 

@@ -49,6 +49,8 @@ namespace Ortho.Tests.Joueurs
                                                                       .Select(l => ((Control)Programme.Champ(panneau, l)).Text.Trim()).ToArray()));
                 Assert.Same(paul.Parties_, Programme.Executer(() => ((TableOrtho)Programme.Champ(panneau, "tabParties")).DataSource));
                 Assert.Equal(2, Programme.Executer(() => ((TableOrtho)Programme.Champ(panneau, "tabMots")).Rows.Count));
+                Programme.Executer(() => ((TableOrtho)Programme.Champ(panneau, "tabJoueurs")).ClearSelection());
+                Assert.Equal(0, Programme.Executer(() => ((TableOrtho)Programme.Champ(panneau, "tabMots")).Rows.Count));
                 Programme.Cliquer(panneau, "btnRetournerMenu");
                 Assert.IsType<PanneauMenu>(Programme.Page);
             }
