@@ -21,8 +21,8 @@ namespace Welteria.Tools
 		public float MargeDroite {get;private set;}
 		public float MargeHaute {get;private set;}
 		public float MargeBasse {get;private set;}
-		public float HauteurPage {get {return ConvertirCentiemesInchesVersMm(_document.DefaultPageSettings.PaperSize.Height);}}
-		public float LargeurPage {get {return ConvertirCentiemesInchesVersMm(_document.DefaultPageSettings.PaperSize.Width);}}
+		public float HauteurPage {get {return ConvertirCentiemesInchesVersMm(Paysage ? _document.DefaultPageSettings.PaperSize.Width : _document.DefaultPageSettings.PaperSize.Height);}}
+		public float LargeurPage {get {return ConvertirCentiemesInchesVersMm(Paysage ? _document.DefaultPageSettings.PaperSize.Height : _document.DefaultPageSettings.PaperSize.Width);}}
 		public float HauteurZoneCliente {get {return HauteurPage-MargeHaute-MargeBasse;}}
 		public float LargeurZoneCliente {get {return LargeurPage-MargeGauche-MargeDroite;}}
 		public bool Pdf {get;set;}
@@ -79,7 +79,7 @@ namespace Welteria.Tools
 			_measurementGraphics = _document.PrinterSettings.CreateMeasurementGraphics();
 			_measurementGraphics.PageUnit = GraphicsUnit.Millimeter;
 			_document.DefaultPageSettings.Margins = new System.Drawing.Printing.Margins(0, 0, 0, 0);
-			_fonte = new Font("Arial",8.25F,FontStyle.Regular);
+			FixerFonte(new Font("Arial",8.25F,FontStyle.Regular));
 			PageNumero = 1;
 			FixerMarges(0,0,0,0);
 			Apercu = true;
@@ -534,22 +534,22 @@ namespace Welteria.Tools
 
 		public void CourbeFermee(PointF[] points)
 		{
-			_elements.Add(new ImpressionCourbeFermee{Pen = (System.Drawing.Pen)Pen.Clone(),Points = points});
+			_elements.Add(new ImpressionCourbeFermee{Pen = (System.Drawing.Pen)Pen.Clone(),Points = Array.ConvertAll(points, p => new PointF(p.X+MargeGauche,p.Y+MargeHaute))});
 		}
 		
 		public void CourbeFermeePleine(PointF[] points)
 		{
-			_elements.Add(new ImpressionCourbeFermee{Brush =(Brush)Brush.Clone(),Points = points});
+			_elements.Add(new ImpressionCourbeFermee{Brush =(Brush)Brush.Clone(),Points = Array.ConvertAll(points, p => new PointF(p.X+MargeGauche,p.Y+MargeHaute))});
 		}
 		
 		public void CourbeFermeePleineAvecContour(PointF[] points)
 		{
-			_elements.Add(new ImpressionCourbeFermee{Pen = (System.Drawing.Pen)Pen.Clone(),Brush = (Brush)Brush.Clone(),Points = points});
+			_elements.Add(new ImpressionCourbeFermee{Pen = (System.Drawing.Pen)Pen.Clone(),Brush = (Brush)Brush.Clone(),Points = Array.ConvertAll(points, p => new PointF(p.X+MargeGauche,p.Y+MargeHaute))});
 		}
 		
 		public void Chart(Chart chart,float x,float y,float largeur,float hauteur)
 		{
-			_elements.Add(new ImpressionChart{Chart = chart,X = x,Y = y,Largeur = largeur,Hauteur = hauteur});
+			_elements.Add(new ImpressionChart{Chart = chart,X = x+MargeGauche,Y = y+MargeHaute,Largeur = largeur,Hauteur = hauteur});
 		}
 		
 		// rubrique (utile pour les cartouches, titres en gras));
