@@ -135,7 +135,7 @@ namespace Welteria.Tools
 				if (!couleur.IsEmpty)
 				{
 					_impression.Brush = new SolidBrush(couleur);
-					_impression.RectanglePleinLR(xCourant, _y - 1, colonne.Largeur, _impression.HauteurPolice + 2);
+					_impression.RectanglePleinLR(xCourant, _y - 1, colonne.Largeur, (HauteurLigne == 0 ? _impression.HauteurPolice : HauteurLigne) + 2);
 				}
 
 				switch (colonne.Alignement)
