@@ -199,6 +199,9 @@ namespace Welteria.Tools {
             }
             if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateChainErrors) > 0) {
                 foreach (X509ChainElement chainElement in chain.ChainElements) {
+                    if (chainElement.ChainElementStatus.Length == 0) {
+                        continue;
+                    }
                     switch (chainElement.ChainElementStatus[0].Status) {
                         case X509ChainStatusFlags.NotTimeNested:
                         case X509ChainStatusFlags.NotTimeValid:
