@@ -204,7 +204,7 @@ namespace Welteria.Tools.Db.Generique {
 			if (csv.Length < 1) {
 				return;
 			}
-			if (!csv[csv.Length - 1].Dans('\n','\r') || csv.NbOccurrences("\r\n") < 2) {
+			if (!csv[csv.Length - 1].Dans('\n','\r')) {
 				csv += "\r\n";
 			}
 			int nbCarac = csv.Length;
@@ -327,7 +327,7 @@ namespace Welteria.Tools.Db.Generique {
 		#endregion
 
 		#region ValeurVersCsv
-		public static string ValeurVersCsv(DbChamp champ, object valeur) {
+		public static string ValeurVersCsv(DbChamp champ, object valeur, bool avecTrim = true) {
 			if (valeur == DBNull.Value) {
 				return String.Empty;
 			}
@@ -335,7 +335,7 @@ namespace Welteria.Tools.Db.Generique {
 			string chaine;
 			switch (champType) {
 				case ChampType.String:
-					chaine = (valeur == null) ? String.Empty : (AvecTrim) ? ((string)valeur).Trim() : (string)valeur;
+					chaine = (valeur == null) ? String.Empty : (AvecTrim && avecTrim) ? ((string)valeur).Trim() : (string)valeur;
 					break;
 				case ChampType.Int64:
 					chaine = ((long)valeur == 0L) ? String.Empty : ((long)valeur).ToString();
@@ -715,7 +715,7 @@ namespace Welteria.Tools.Db.Generique {
 			StringBuilder sb = new StringBuilder();
 			DbChamp champ = new DbChamp("Chaine", typeof(string), "string");
 			foreach (string chaine in chaines) {
-				sb.Append(CsvParseur.SeparChamps + CsvParseur.ValeurVersCsv(champ, (avecTrim) ? chaine.Trim() : chaine));
+				sb.Append(CsvParseur.SeparChamps + CsvParseur.ValeurVersCsv(champ, (avecTrim) ? chaine.Trim() : chaine, avecTrim));
 			}
 			if (sb.Length < CsvParseur.SeparChamps.Length) {
 				return String.Empty;
@@ -727,8 +727,8 @@ namespace Welteria.Tools.Db.Generique {
 		#region CsvVersTableauChaine
 		public static string[] CsvVersTableauChaine(string csv) {
 			CsvParseur csvParseur = new CsvParseur();
-			csvParseur.Parser(csv);
-			return csvParseur.Cles.ToArray();
+			csvParseur.Parser(csv, false);
+			return (csvParseur.Enregs.Count > 0) ? csvParseur.Enregs[0].ToArray() : new string[0];
 		}
 		#endregion
 

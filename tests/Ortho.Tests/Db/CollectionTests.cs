@@ -28,8 +28,21 @@ namespace Ortho.Tests.Db
 			Assert.Equal(new[] { "NOM", "TEXTE" }, parseur.Cles);
 			Assert.Equal(new[] { "abc", "a \"b\", c\r\nd" }, parseur.Donnees(0));
 			Assert.Equal(new[] { "", "" }, parseur.Donnees(1));
+			// LF line ends, and a header alone ending with CRLF
+			parseur.Parser("nom,texte\nabc,d\n");
+			Assert.Equal(new[] { "abc", "d" }, Assert.Single(parseur.Enregs));
+			parseur.Parser("nom,texte\r\n");
+			Assert.Empty(parseur.Enregs);
 			Assert.ThrowsAny<Exception>(() => parseur.Parser("a,b\r\n1,2,3\r\n"));
 			Assert.ThrowsAny<Exception>(() => parseur.Parser("a,b\r\n1,x\"y\r\n"));
+		}
+
+		[Fact]
+		public void TableauChaine_VersCsvPuisDepuisCsv()
+		{
+			var chaines = new[] { "Été", " a, b ", "c\"d" };
+			Assert.Equal(new[] { "Été", "a, b", "c\"d" }, CsvParseur.CsvVersTableauChaine(CsvParseur.TableauChaineVersCsv(chaines)));
+			Assert.Equal(chaines, CsvParseur.CsvVersTableauChaine(CsvParseur.TableauChaineVersCsv(chaines, false)));
 		}
 
 		[Fact]
