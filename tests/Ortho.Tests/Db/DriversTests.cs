@@ -152,6 +152,8 @@ namespace Ortho.Tests.Db
 			var resultat = db.Executer(db.RequeteInsert(enreg, "ESSAI", "", "ESSID"), true);
 			var id = (int)resultat.InsertId;
 			Assert.True(id > 0);
+			// An id of 64 bits comes back as well
+			Assert.True(db.Executer(db.RequeteInsert(new DbEnreg { ["NOMCH"] = "long" }, "ESSAIL", "", "ESSID"), true).InsertId > 0);
 			Func<DbEnreg> lire = () => db.Executer(db.RequeteSelectParId("ESSAI", "ESSID", id), false).DbEnreg(0);
 			var lu = lire();
 			Assert.Equal(new object[] { id, "enreg", new DateTime(2015, 6, 1), true, 12.5m, DBNull.Value },

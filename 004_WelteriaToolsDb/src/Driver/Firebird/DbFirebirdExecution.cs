@@ -57,7 +57,7 @@ namespace Welteria.Tools.Db.Driver.Firebird
 			var fbCommand = Commande as FbCommand;
 			try
 			{
-				Resultat.InsertId = (int)fbCommand.ExecuteScalar();
+				Resultat.InsertId = Convert.ToInt64(fbCommand.ExecuteScalar());
 				Resultat.NbEnregistrements = 1;
 				if (this.Requete.Type == DbRequeteType.INSERT)
 					this.RecupererInsertId();
