@@ -116,7 +116,7 @@ namespace Welteria.Tools.Db.Collection
                                 value = (value == null ? string.Empty : ((TimeSpan)value).VersBase());
                                 break;
                             case ChampType.Boolean:
-                                value = ((int) value == 0 ? false : true);
+                                value = (Convert.ToInt32(value) == 0 ? false : true);
                                 break;
                             default:
                                 break;
@@ -171,7 +171,7 @@ namespace Welteria.Tools.Db.Collection
                                 value = (value == null ? string.Empty : ((TimeSpan)value).VersBase());
                                 break;
                             case ChampType.Boolean:
-                                value = ((short) value == 0 ? false : true);
+                                value = (Convert.ToInt16(value) == 0 ? false : true);
                                 break;
                             default:
                                 break;
@@ -269,7 +269,7 @@ namespace Welteria.Tools.Db.Collection
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Id.GetHashCode();
         }
         #endregion
 

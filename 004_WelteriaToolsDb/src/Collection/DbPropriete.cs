@@ -32,6 +32,7 @@ namespace Welteria.Tools.Db.Collection
 			PropertyInfo = propertyInfo;
 			Name = PropertyInfo.Name.Majuscule ();
 			var attributes = PropertyInfo.GetCustomAttributes (typeof (ColumnAttribute), false) as ColumnAttribute [];
+			_nullable = Nullable.GetUnderlyingType (Type) != null;
 			if (attributes.Length < 1)
 			{
 				_necessiteConversion = false;
@@ -42,7 +43,6 @@ namespace Welteria.Tools.Db.Collection
 			DbName = attribute.Name.Majuscule ();
 			_dbNullable = attribute.CanBeNull;
 			EstDbIdUnique = attribute.IsPrimaryKey;
-			_nullable = Nullable.GetUnderlyingType (Type) != null;
 			DbTypeName = (attributes [0] as ColumnAttribute).DbType;
 			switch (DbTypeName)
 			{
@@ -74,10 +74,10 @@ namespace Welteria.Tools.Db.Collection
 		{
 			switch (ChampTypeProvider.GetChampType (Type))
 			{
-			case ChampType.Byte          : return 0;
-			case ChampType.Int16         : return 0;
+			case ChampType.Byte          : return (byte) 0;
+			case ChampType.Int16         : return (short) 0;
 			case ChampType.Int32         : return 0;
-			case ChampType.Int64         : return 0;
+			case ChampType.Int64         : return 0L;
 			case ChampType.Enum          : return 0;
 			case ChampType.String        : return string.Empty;
 			case ChampType.Boolean       : return false;
@@ -184,12 +184,12 @@ namespace Welteria.Tools.Db.Collection
 					case ChampType.Date :
 						if (Type == typeof (DateTime?))
 						{
-							dbValeur = (Date?) dbValeur;
+							dbValeur = (DateTime?) (Date) dbValeur;
 							setValue = false;
 						}
 						else if (Type == typeof (DateTime))
 						{
-							dbValeur = (Date) (DateTime) dbValeur;
+							dbValeur = (DateTime) (Date) dbValeur;
 							setValue = false;
 						}
 						else if (Type == typeof (Date?))

@@ -1,13 +1,17 @@
 /*
  * Collectionnable without a server: CSV written and read back (CsvParseur, VersCsv/DepuisCsv of one
- * object, of a list and of a DbEnreg), Equals, Clone and the XML export.
+ * object, of a list, of a DbEnreg and of a string array), values of a base record set and read
+ * back as a DbEnreg, Equals and GetHashCode, Clone and the XML export.
  */
 using System;
 using System.IO;
+using System.Data.Linq.Mapping;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Ortho.Metier;
+using Welteria.Tools;
+using Welteria.Tools.Db.Collection;
 using Welteria.Tools.Db.Generique;
 using Xunit;
 
@@ -19,6 +23,16 @@ namespace Ortho.Tests.Db
 		{
 			Id = 12, IdMachine = null, Email = "a b@c.fr", Texte = "Il a dit \"bravo\", puis\r\nau revoir", DhEnvoi = new DateTime(2024, 2, 3, 4, 5, 6)
 		};
+
+		/// <summary>A collectible whose properties have no column, but for a date that the base may give as a Date</summary>
+		public class Releve : Collectionnable
+		{
+			public override int Id { get; set; }
+			public int? Valeur { get; set; }
+			public short Rang { get; set; }
+			public bool Lu { get; set; }
+			[Column(Name = "JOUR", DbType = "TIMESTAMP")] public DateTime? Jour { get; set; }
+		}
 
 		[Fact]
 		public void CsvParseur_ChampsEncadres()
@@ -75,12 +89,26 @@ namespace Ortho.Tests.Db
 		}
 
 		[Fact]
+		public void Collectionnable_DepuisEtVersLaBase()
+		{
+			var releve = new Releve { Valeur = 3, Rang = 2, Lu = true };
+			var champs = new[] { "VALEUR", "RANG", "JOUR" }.Select(nom => new DbChamp(nom, typeof(object), "")).ToArray();
+			releve.DepuisDbEnregistrement(champs, new DbEnregistrement(3) { valeurs = new object[] { DBNull.Value, DBNull.Value, new Date(2024, 5, 6) } });
+			Assert.Null(releve.Valeur);
+			Assert.Equal(0, releve.Rang);
+			Assert.Equal(new DateTime(2024, 5, 6), releve.Jour);
+			Assert.True((bool)releve.VersDbEnreg()["LU"]);
+			Assert.True((bool)releve.VersDbEnregDelta(new Releve(), false)["LU"]);
+		}
+
+		[Fact]
 		public void Collectionnable_EqualsEtClone()
 		{
 			var commentaire = NouveauCommentaire();
 			var clone = (Commentaire)commentaire.Clone();
 			Assert.NotSame(commentaire, clone);
 			Assert.Equal(commentaire, clone);
+			Assert.Equal(commentaire.GetHashCode(), clone.GetHashCode());
 			clone.Texte = "autre";
 			Assert.NotEqual(commentaire, clone);
 			Assert.StartsWith("Il a dit", commentaire.Texte);
