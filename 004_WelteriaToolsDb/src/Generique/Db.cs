@@ -91,7 +91,7 @@ namespace Welteria.Tools.Db.Generique
             for (int j = 0; j < enr.valeurs.Length; j++)
             {
                 string nomChamp = Champs[j].Nom;
-                if (res.ContainsKey(nomChamp))
+                while (res.ContainsKey(nomChamp))
                 {
                     string lastChar = ExtensionString.Droite(nomChamp, 1);
                     if (ExtensionString.ComprisEntre(lastChar, "0", "9")) // nombre à la fin ?
@@ -99,7 +99,7 @@ namespace Welteria.Tools.Db.Generique
                     else
                         nomChamp = nomChamp + "1";
                 }
-                if (enr.valeurs[j].GetType() == typeof(string))
+                if (enr.valeurs[j]?.GetType() == typeof(string))
                     res.Add(nomChamp, ExtensionString.TrimEndSpace((string)enr.valeurs[j]));
                 else
                     res.Add(nomChamp, enr.valeurs[j]);

@@ -152,12 +152,15 @@ namespace Ortho.Tests.Db
 			var resultat = db.Executer(db.RequeteInsert(enreg, "ESSAI", "", "ESSID"), true);
 			var id = (int)resultat.InsertId;
 			Assert.True(id > 0);
-			// An id of 64 bits comes back as well
+			// An id of 64 bits comes back as well; a row read without its blobs still gives its DbEnreg
 			Assert.True(db.Executer(db.RequeteInsert(new DbEnreg { ["NOMCH"] = "long" }, "ESSAIL", "", "ESSID"), true).InsertId > 0);
+			Assert.Equal("long", db.Executer(db.RequeteSelect("SELECT NOMCH, NOTEBB FROM ESSAIL", false), false).DbEnreg(0)["NOMCH"]);
 			Func<DbEnreg> lire = () => db.Executer(db.RequeteSelectParId("ESSAI", "ESSID", id), false).DbEnreg(0);
 			var lu = lire();
 			Assert.Equal(new object[] { id, "enreg", new DateTime(2015, 6, 1), true, 12.5m, DBNull.Value },
 				new[] { "ESSID", "NOMCH", "NAISSANCEDT", "ACTIFBO", "MONTANTDC", "PARENTID" }.Select(c => lu[c]));
+			// A name met again takes the next free number
+			Assert.Equal(new[] { "NOMCH", "NOMCH1", "NOMCH2" }, db.Executer(db.RequeteSelect("SELECT NOMCH, NOMCH, NOMCH FROM ESSAI"), false).DbEnreg(0).Keys);
 
 			// UPDATE: the id is the WHERE, never a column set; the others are set (0 id = NULL)
 			var modif = new DbEnreg { ["ESSID"] = 999, ["NOMCH"] = "modifié", ["PARENTID"] = 7, ["ACTIFBO"] = false };
