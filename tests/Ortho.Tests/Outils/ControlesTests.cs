@@ -414,8 +414,9 @@ namespace Ortho.Tests.Outils
                     image.SetPixel(x, y, System.Drawing.Color.FromArgb(hasard.Next(256), hasard.Next(256), hasard.Next(256)));
             Assert.True(image.ToByteArrayJpeg(10).Length < image.ToByteArrayJpeg(100).Length);
 
-            var remplissage = System.Threading.Tasks.Task.Run(() => Assert.ThrowsAny<Exception>(() =>
-                System.Drawing.Graphics.FromImage(image).RemplirAvecImage(image, new System.Drawing.Rectangle(10, 0, 0, 10), new System.Drawing.Rectangle(0, 0, 20, 20))));
+            var remplissage = System.Threading.Tasks.Task.Factory.StartNew(() => Assert.ThrowsAny<Exception>(() =>
+                System.Drawing.Graphics.FromImage(image).RemplirAvecImage(image, new System.Drawing.Rectangle(10, 0, 0, 10), new System.Drawing.Rectangle(0, 0, 20, 20))),
+                System.Threading.Tasks.TaskCreationOptions.LongRunning);
             Assert.True(remplissage.Wait(2000));
         }
 
