@@ -26,7 +26,7 @@ namespace Welteria.Tools.Db.Driver
 			Resultat.Champs = new DbChamp[Resultat.NbChamps];
 			DataTable schemaTable = dataReader.GetSchemaTable();
 			for (int i = 0; i < dataReader.FieldCount; i++)
-				Resultat.Champs[i] = new DbChamp((string)(schemaTable.Rows[i][SchemaTableColumn.BaseTableName])
+				Resultat.Champs[i] = new DbChamp(Convert.ToString(schemaTable.Rows[i][SchemaTableColumn.BaseTableName])
 													, dataReader.GetName(i)
 													, dataReader.GetFieldType(i)
 													, dataReader.GetDataTypeName(i));
