@@ -74,13 +74,14 @@ namespace Welteria.Tools
     public static string VersBase(this int entier, int baseCible, string caracteres = null)
     {
       InitialiserCaracteresConversionBase(baseCible, ref caracteres);
+      if (entier == 0) return caracteres[0].ToString();
       var result = new StringBuilder();
-      do
+      while (entier > 0)
       {
         int v = entier % baseCible;
         result.Insert(0, caracteres[v]);
         entier /= baseCible;
-      } while (entier > 0);
+      }
       return result.ToString();
     }
 
