@@ -101,6 +101,10 @@ namespace Welteria.Tools
 		{
 			return centiemesInches*254/1000;		
 		}
+		private PointF[] DecalerDesMarges(PointF[] points)
+		{
+			return Array.ConvertAll(points, p => new PointF(p.X+MargeGauche,p.Y+MargeHaute));
+		}
 		private void ImprimerTexte(ImpressionTexte it)
 		{
 			if (Pdf)
@@ -534,17 +538,17 @@ namespace Welteria.Tools
 
 		public void CourbeFermee(PointF[] points)
 		{
-			_elements.Add(new ImpressionCourbeFermee{Pen = (System.Drawing.Pen)Pen.Clone(),Points = Array.ConvertAll(points, p => new PointF(p.X+MargeGauche,p.Y+MargeHaute))});
+			_elements.Add(new ImpressionCourbeFermee{Pen = (System.Drawing.Pen)Pen.Clone(),Points = DecalerDesMarges(points)});
 		}
 		
 		public void CourbeFermeePleine(PointF[] points)
 		{
-			_elements.Add(new ImpressionCourbeFermee{Brush =(Brush)Brush.Clone(),Points = Array.ConvertAll(points, p => new PointF(p.X+MargeGauche,p.Y+MargeHaute))});
+			_elements.Add(new ImpressionCourbeFermee{Brush =(Brush)Brush.Clone(),Points = DecalerDesMarges(points)});
 		}
 		
 		public void CourbeFermeePleineAvecContour(PointF[] points)
 		{
-			_elements.Add(new ImpressionCourbeFermee{Pen = (System.Drawing.Pen)Pen.Clone(),Brush = (Brush)Brush.Clone(),Points = Array.ConvertAll(points, p => new PointF(p.X+MargeGauche,p.Y+MargeHaute))});
+			_elements.Add(new ImpressionCourbeFermee{Pen = (System.Drawing.Pen)Pen.Clone(),Brush = (Brush)Brush.Clone(),Points = DecalerDesMarges(points)});
 		}
 		
 		public void Chart(Chart chart,float x,float y,float largeur,float hauteur)
