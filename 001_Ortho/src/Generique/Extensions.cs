@@ -9,10 +9,10 @@ namespace Ortho.Generique
         {
             int total = 0;
 
-            string motHommeData = chaine.Majuscule();
-            for (int i = 0; i < motHommeData.Length; i++)
+            string chaineMajuscule = chaine.Majuscule();
+            for (int i = 0; i < chaineMajuscule.Length; i++)
             {
-                if (motHommeData[i] < 'A' || motHommeData[i] > 'Z') total++;
+                if (chaineMajuscule[i] < 'A' || chaineMajuscule[i] > 'Z') total++;
             }
 
             return total;
