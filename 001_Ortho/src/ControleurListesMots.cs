@@ -257,15 +257,15 @@ namespace Ortho
 
             foreach (var phrase in texte.SepareeParSautDeLigne())
             {
-                var phrase2 = phrase.Trim();
+                var phraseNettoyee = phrase.Trim();
                 // Lines starting with ; carry settings between [ and ] as comma-separated
                 // key=value pairs; keys are trimmed and lowered, and unknown ones are ignored. For
                 // example, ;[status=0] makes the list inactive, since only the value 1 counts as
                 // active.
-                if (phrase2.CommencePar(";"))
+                if (phraseNettoyee.CommencePar(";"))
                 {
-                    phrase2 = phrase2.Entre("[", "]");
-                    foreach (var complement in phrase2.SepareeParVirgule())
+                    phraseNettoyee = phraseNettoyee.Entre("[", "]");
+                    foreach (var complement in phraseNettoyee.SepareeParVirgule())
                     {
                         var param = complement.Avant("=").Trim().Minuscule();
                         var arg = complement.Apres("=").Trim();
@@ -284,7 +284,7 @@ namespace Ortho
                     }
                 }
                 else
-                    if (phrase2 != string.Empty)
+                    if (phraseNettoyee != string.Empty)
                         listeMots.Phrases.Add(phrase);
             }
 
