@@ -167,9 +167,7 @@ namespace Ortho
                               };
 
             // Modification
-            var fenListeFiche = new FenListeMotsFiche(nouvelleListeMots);
-            fenListeFiche.OnVerifier = Verifier;
-            using (var fenetre = fenListeFiche)
+            using (var fenetre = new FenListeMotsFiche(nouvelleListeMots) { OnVerifier = Verifier })
             {
                 fenetre.OuvrirModale();
                 if (fenetre.SaisieOk)
@@ -186,9 +184,7 @@ namespace Ortho
             if (listeMots == null)
                 return;
 
-            var fenListeFiche = new FenListeMotsFiche(listeMots);
-            fenListeFiche.OnVerifier = Verifier;
-            using (var fenetre = fenListeFiche)
+            using (var fenetre = new FenListeMotsFiche(listeMots) { OnVerifier = Verifier })
             {
                 // Récupérer le fichier actuel avant modification
                 var fichierActuel = ObtenirFichier(listeMots);
