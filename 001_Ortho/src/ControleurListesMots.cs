@@ -360,7 +360,7 @@ namespace Ortho
         /// <summary>
         /// Returns the live collection itself, not a copy.
         /// </summary>
-        public object ObtenirDateSource()
+        public object ObtenirDataSource()
         {
             return _listesMots;
         }
