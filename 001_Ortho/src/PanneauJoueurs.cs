@@ -121,7 +121,7 @@ namespace Ortho
             this.libMotsJoues.Text = nbJoues.ToString("### ### ##0");
             this.libMotsJustes.Text = (nbJoues - nbErreurs).ToString("### ### ##0");
             this.libMotsErreurs.Text = nbErreurs.ToString("### ### ##0");
-            this.libMotsPourcent.Text = nbJoues < 1 ? "100 %" : ((decimal)((decimal)(nbJoues - nbErreurs) / (decimal)nbJoues)).ToString("##0 %");
+            this.libMotsPourcent.Text = nbJoues < 1 ? "100 %" : ((decimal)(nbJoues - nbErreurs) / (decimal)nbJoues).ToString("##0 %");
         }
         #endregion Privé.
     }
