@@ -139,40 +139,40 @@ namespace Zalsalio
 
         /// <summary>
         /// Takes the first non-separator button's current edge as the anchor and moves a running
-        /// edge, deltyp, by signed widths. A separator adds width only after a shown button and
+        /// edge, bordCourant, by signed widths. A separator adds width only after a shown button and
         /// only once per run of separators, so leading or doubled separators leave no gap. Example
         /// from the left, with interval -1 and separator 6: A (width 80, X 10) stays at 10 and
-        /// deltyp becomes 89. The separator makes it 95, and B is placed at 95.
+        /// bordCourant becomes 89. The separator makes it 95, and B is placed at 95.
         /// </summary>
         public void Positionner()
         {
             _positionnementEffectue = true;
             if (_boutons.Count < 1) return;
-            var deltyp = 0;
-            var peremier = false;
+            var bordCourant = 0;
+            var premierTrouve = false;
             var separateur = false;
             var dessine = false;
             foreach (var bouton in _boutons)
             {
                 if (bouton.EstSeparateur)
                 {
-                    if (!separateur && dessine) deltyp += bouton.Largeur;
+                    if (!separateur && dessine) bordCourant += bouton.Largeur;
                     separateur = true;
                 }
                 else
                 {
-                    if (!peremier)
+                    if (!premierTrouve)
                     {
-                        peremier = true;
+                        premierTrouve = true;
                         // The anchor is taken even when this first button is not displayable.
-                        deltyp = bouton.X;
+                        bordCourant = bouton.X;
                     }
                     if (bouton.Affichable)
                     {
-                        bouton.X = deltyp;
+                        bouton.X = bordCourant;
                         // From the right, Largeur is negative and the interval is negated, so
-                        // deltyp moves leftward.
-                        deltyp += bouton.Largeur + (DepuisGauche ? LargeurIntervalle : -LargeurIntervalle);
+                        // bordCourant moves leftward.
+                        bordCourant += bouton.Largeur + (DepuisGauche ? LargeurIntervalle : -LargeurIntervalle);
                         bouton.Montrer();
                         dessine = true;
                         separateur = false;
