@@ -78,11 +78,11 @@ namespace Welteria.Tools
 			get { return Parent; }
 			set
 			{
-				Point point = LocationAbsolue;
+				Point avant = LocationAbsolue;
 				Parent = value;
 
-				Point point2 = LocationAbsolue;
-				Location = new Point(Location.X + (point.X - point2.X), Location.Y + (point.Y - point2.Y));
+				Point apres = LocationAbsolue;
+				Location = new Point(Location.X + (avant.X - apres.X), Location.Y + (avant.Y - apres.Y));
 			}
 		}
 
