@@ -5,8 +5,7 @@ namespace Welteria.Tools {
 	public class Reflexion {
 		public static string GetNom<T>(Expression<Func<T>> expression) {
 			MemberExpression member = expression.Body as MemberExpression;
-			string nom = member.Member.Name;
-			return nom;
+			return member.Member.Name;
 		}
 	}
 }

@@ -27,8 +27,7 @@ namespace Welteria.Tools {
 		public static string Machine {
 			get {
 				if (_machine != null) { return _machine; }
-				string machine = Environment.MachineName;
-				return machine;
+				return Environment.MachineName;
 			}
 			set {
 				_machine = value;
