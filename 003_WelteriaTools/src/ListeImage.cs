@@ -211,7 +211,7 @@ namespace Welteria.Tools
 		/// <returns>Object lié de l'élément sélectionnée ou null si index non valide</returns>
 		public Object DataBoundItem(int index)
 		{
-			if(index>=0 && index<this.Items.Count) return ((Object)this.Items[index].VirtualItemKey);
+			if(index>=0 && index<this.Items.Count) return this.Items[index].VirtualItemKey;
 			return null;
 		}
 	}

@@ -53,7 +53,7 @@ namespace Welteria.Tools
                break;
 
             case ModeEffacer.Jour:
-               effacer = _fichier.Existe() && ((DateTime)(_fichier.DateModif)).DayOfYear != DateHeure.Maintenant.DayOfYear;
+               effacer = _fichier.Existe() && _fichier.DateModif.DayOfYear != DateHeure.Maintenant.DayOfYear;
                break;
 
             case ModeEffacer.Jamais:

@@ -97,7 +97,7 @@ namespace Welteria.Tools
 			{
 				Control c = control as Control;
 
-				if ((c as Control) != null)
+				if (c != null)
 				{
 					if (CouleurFocusActif == true)
 					{
