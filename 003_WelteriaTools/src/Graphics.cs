@@ -19,22 +19,22 @@ namespace Welteria.Tools
     /// <param name="imageSource"></param>
     /// <param name="rectangleSource"></param>
     /// <param name="rectangleDestination"></param>
-    public static void RemplirAvecImage(this Graphics graphics, Image imageSource, Rectangle rs, Rectangle rd)
+    public static void RemplirAvecImage(this Graphics graphics, Image imageSource, Rectangle rectangleSource, Rectangle rectangleDestination)
     {      
-      var source = new Rectangle(rs.Location, rs.Size);
-      var cible = new Rectangle(rd.Location, rd.Size);
+      var source = new Rectangle(rectangleSource.Location, rectangleSource.Size);
+      var cible = new Rectangle(rectangleDestination.Location, rectangleDestination.Size);
       int largeur = cible.Width;
-      if ((cible.Width < 1) || (cible.Height < 1) || (rs.Width < 1) || (rs.Height < 1)) throw new Exception("La taille de l'image de remplissage n'est pas suffisante");
+      if ((cible.Width < 1) || (cible.Height < 1) || (rectangleSource.Width < 1) || (rectangleSource.Height < 1)) throw new Exception("La taille de l'image de remplissage n'est pas suffisante");
       while (largeur > 0)
       {
-        source.Width = Math.Min(largeur, rs.Width);
-        source.Height = rs.Height;
-        cible.Y = rd.Y;
+        source.Width = Math.Min(largeur, rectangleSource.Width);
+        source.Height = rectangleSource.Height;
+        cible.Y = rectangleDestination.Y;
         cible.Width = source.Width;
-        int hauteur = rd.Height;
+        int hauteur = rectangleDestination.Height;
         while (hauteur > 0)
         {
-          source.Height = Math.Min(hauteur, rs.Height);
+          source.Height = Math.Min(hauteur, rectangleSource.Height);
           cible.Height = source.Height;
           graphics.DrawImage(imageSource, cible, source, GraphicsUnit.Pixel);
           hauteur -= cible.Height;
@@ -166,7 +166,7 @@ namespace Welteria.Tools
       objGraphics.InterpolationMode = InterpolationMode.HighQualityBicubic;           
       objGraphics.DrawImage(imageToResize, destX, destY, destWidth, destHeight);
       objGraphics.Dispose();
-      return (Image)bitmap;
+      return bitmap;
     }
 
     public static byte[] ToByteArray(this Image image, ImageFormat format, int compression = -1)
