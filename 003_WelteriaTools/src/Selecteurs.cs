@@ -15,7 +15,7 @@ namespace Welteria.Tools
             {
             get
                 {
-                var Indice1 = 0;
+                var IndiceCourant = 0;
 
                 // Boucler sur chaque contrôle de la collection
                 foreach (Control Cntrle in Controls)
@@ -24,10 +24,10 @@ namespace Welteria.Tools
                     if (Bouton == null)
                         continue;
 
-                    ++Indice1;
+                    ++IndiceCourant;
                     if (!Bouton.Checked)
                         continue;
-                    return Indice1;
+                    return IndiceCourant;
                     }
 
                 return 0;
@@ -35,7 +35,7 @@ namespace Welteria.Tools
             set
                 {
                 var Indice = value;
-                var Indice1 = 0;
+                var IndiceCourant = 0;
 
                 // Boucler sur chaque contrôle de la collection
                 foreach (Control Cntrle in Controls)
@@ -44,8 +44,8 @@ namespace Welteria.Tools
                     if (Bouton == null)
                         continue;
 
-                    ++Indice1;
-                    Bouton.Checked = Indice1 == Indice;
+                    ++IndiceCourant;
+                    Bouton.Checked = IndiceCourant == Indice;
                     }
                 }
             }
