@@ -117,7 +117,7 @@ namespace Welteria.Tools
         }
         protected override void WndProc(ref Message m)
         {
-            if (IgnorerClics && m.Msg == 0x84 /* WM_NCHITTEST */)
+            if (IgnorerClics && m.Msg == NativeMethods.WM_NCHITTEST_)
             {
                 m.Result = new IntPtr(-1);
             }

@@ -198,7 +198,7 @@ namespace Welteria.Tools
                     // WM_ENABLE
                     case 0x0A: if (ToujoursDisponible) { NativeMethods.EnableWindow(Handle, true); return; } break;
                     // WM_SYSCOMMAND avec SC_CLOSE
-                    case 0x112: if (msg.WParam.ToInt32() == 0xF060) FermetureParBoutonSysteme = true; break;
+                    case NativeMethods.WM_SYSCOMMAND_: if (msg.WParam.ToInt32() == 0xF060) FermetureParBoutonSysteme = true; break;
                 }
             base.WndProc(ref msg);// Important lorsque !DesignMode
         }
