@@ -198,7 +198,7 @@ namespace Welteria.Tools
             {
                 if (_touchHandler == null)
                 {
-                    _touchHandler = Factory.CreateHandler<TouchHandler>((Control)this);
+                    _touchHandler = Factory.CreateHandler<TouchHandler>(this);
             	}
                 return _touchHandler;
             }

@@ -54,13 +54,13 @@ namespace Welteria.Tools
 		/// <summary>Same as BeginInvoke() but hides the ugly delegate casting... f*** exceptions which aren't even descriptive or somehow helpful!</summary>
 		public static void InvokerAsync(this Control control, Action action)
 		{
-			control.BeginInvoke((Delegate)action);
+			control.BeginInvoke(action);
 		}
 
 		/// <summary>Same as Invoke() but hides the ugly delegate casting... f*** exceptions which aren't even descriptive or somehow helpful!</summary>
 		public static void Invoker(this Control control, Action action)
 		{
-			control.Invoke((Delegate)action);
+			control.Invoke(action);
 		}
 
 		/// <summary>Récupère la visibilité théorique du control (masqué par un Panel parent) ou false si indéfini</summary>

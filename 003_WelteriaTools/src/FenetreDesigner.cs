@@ -84,7 +84,7 @@ namespace Welteria.Tools
 					}
 				}
 			}
-			PressePapier.Ecrire( string.Join( "\r\n", (System.Collections.Generic.IEnumerable<string>)lListeNoms ) );
+			PressePapier.Ecrire( string.Join( "\r\n", lListeNoms ) );
 
 			return null;
 		}

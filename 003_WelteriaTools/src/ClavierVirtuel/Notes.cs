@@ -32,7 +32,7 @@ namespace Welteria.Tools.ClavierVirtuel
             else
             {
                 double amplitude = volume * 32768 / 100 - 1; // Amplitude of the sound
-                double angle = 2 * Math.PI * frequence / (double)44100; // angle of the point in the circle
+                double angle = 2 * Math.PI * frequence / 44100; // angle of the point in the circle
                 int size = 44100 * duree / 1000;
                 int dataSize = size * 4; // size of the sound in bytes
 
@@ -58,7 +58,7 @@ namespace Welteria.Tools.ClavierVirtuel
                             writer.Write(t);
                         for (int v = 0; v < size; v++)
                         {
-                            var y = (Int16)(amplitude * Math.Sin(angle * (double)v));
+                            var y = (Int16)(amplitude * Math.Sin(angle * v));
                             writer.Write(y);
                             writer.Write(y);                            
                         }
