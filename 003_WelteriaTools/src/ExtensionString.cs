@@ -619,8 +619,7 @@ public static class ExtensionString
     if (binaryString == String.Empty)
       return new byte[0];
 
-    var result = encoding.GetBytes(binaryString.Substring(offset, nombre));
-    return result;
+    return encoding.GetBytes(binaryString.Substring(offset, nombre));
   }
 
   /// <summary>Convertit une chaîne binaire en tableau de bytes avec nombre de bytes, 0 étant le départ</summary>

@@ -40,9 +40,7 @@ namespace Welteria.Tools.ColorPicker
         // Convert PointF to Point
         public static System.Drawing.Point Point(System.Drawing.PointF pf)
         {
-            System.Drawing.Point point;
-            point = new System.Drawing.Point((int)pf.X, (int)pf.Y);
-            return point;
+            return new System.Drawing.Point((int)pf.X, (int)pf.Y);
         }
 
         /// <summary>
