@@ -65,8 +65,8 @@ namespace Welteria.Tools {
 
             try {
                 using( var rm = new RijndaelManaged() ) {
-                    rm.Mode = CryptoStreamMode.Read==CryptoStreamMode.Read ?  CipherMode.CBC : CipherMode.CBC;
-                    rm.Padding = CryptoStreamMode.Read==CryptoStreamMode.Read ? PaddingMode.Zeros : PaddingMode.PKCS7;
+                    rm.Mode = CipherMode.CBC;
+                    rm.Padding = PaddingMode.Zeros;
                     switch( cryptageType ) {
                         case CryptageType.Rijndael128:
                             rm.BlockSize = 128;
