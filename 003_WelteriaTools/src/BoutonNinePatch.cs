@@ -61,7 +61,7 @@ namespace Welteria.Tools
         {
             NbEtats = 1;
             NinePatchCentre = true;
-            MouseEnter += (sender, e) => dr(sender, e);
+            MouseEnter += (sender, e) => TraiterMouseEnter(sender, e);
             SetStyle(ControlStyles.ResizeRedraw, true);
             SetStyle(ControlStyles.DoubleBuffer, true);
             SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
@@ -97,7 +97,7 @@ namespace Welteria.Tools
         }
         #endregion
 
-        private void dr(object sender, EventArgs e) 
+        private void TraiterMouseEnter(object sender, EventArgs e) 
         {
             if (NbEtats > 1)
                 Invalidate();
