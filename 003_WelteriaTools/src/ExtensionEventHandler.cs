@@ -10,13 +10,13 @@ namespace Welteria.Tools
 		/// <summary>Supprime eventHandler du contrôle (control)</summary>
 		public static void Clear(EventHandler eventHandler, Control control)
 		{
-			FieldInfo onTopChangedEventKey = 
+			FieldInfo champCle = 
 				typeof(Control).GetField(eventHandler.Method.Name, BindingFlags.Static | BindingFlags.NonPublic);
-			object onTopChangedValue = onTopChangedEventKey.GetValue(control);
+			object cle = champCle.GetValue(control);
 			PropertyInfo eventsProperty = 
 				control.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);
 			EventHandlerList eventHandlers = (EventHandlerList)eventsProperty.GetValue(control, null);
-			eventHandlers.RemoveHandler(onTopChangedValue, eventHandlers[onTopChangedValue]);
+			eventHandlers.RemoveHandler(cle, eventHandlers[cle]);
 		}
 	}
 }
