@@ -44,11 +44,11 @@ namespace Welteria.Tools
         /// </summary>
         static Bulle()
         {
-            ToolTip o = new ToolTip();
+            ToolTip bulleParDefaut = new ToolTip();
 
-            DureeAffichage = o.AutoPopDelay;
-            DelaiAvantOuverture = o.InitialDelay;
-            DelaiAvantReaffichage = o.ReshowDelay;
+            DureeAffichage = bulleParDefaut.AutoPopDelay;
+            DelaiAvantOuverture = bulleParDefaut.InitialDelay;
+            DelaiAvantReaffichage = bulleParDefaut.ReshowDelay;
             Actif = true;
         }
 
