@@ -161,10 +161,10 @@ namespace Welteria.Tools
             Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
 
             var bord = new LinkedList<Point>();
-            var origine = couleurRemplissage.ToArgb();
+            var remplissage = couleurRemplissage.ToArgb();
             var limite = couleurLimite.ToArgb();
 
-            pixels[x + y * data.Stride / 4] = origine;
+            pixels[x + y * data.Stride / 4] = remplissage;
             bord.AddLast(new Point(x, y));
             while (bord.Count > 0)
             {
@@ -180,11 +180,11 @@ namespace Welteria.Tools
                                 if (p.Y < data.Height)
                                 {
                                     var index = p.X + p.Y * data.Stride / 4;
-                                    var color_at_pt = pixels[index];
-                                    if ((color_at_pt != limite) && (color_at_pt != origine))
+                                    var couleurPoint = pixels[index];
+                                    if ((couleurPoint != limite) && (couleurPoint != remplissage))
                                     {
                                         bord.AddLast(p);
-                                        pixels[index] = origine;
+                                        pixels[index] = remplissage;
                                         result += 1;
                                     }
                                 }
