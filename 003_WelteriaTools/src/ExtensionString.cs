@@ -1023,18 +1023,18 @@ public static class ExtensionString
     var resultat = string.Empty;
     var plusieurs = nombre > 1;
     var zero = nombre == 0;
-    var getParametre = false;
-    var pw = string.Empty;
+    var dansParametre = false;
+    var parametre = string.Empty;
     for (int i = 0; i < chaine.Length; i++)
       switch (chaine[i])
       {
         case '[':
-          getParametre = true;
-          pw = string.Empty;
+          dansParametre = true;
+          parametre = string.Empty;
           break;
         case ']':
-          getParametre = false;
-          var parties = pw.SepareePar("|");
+          dansParametre = false;
+          var parties = parametre.SepareePar("|");
           var index = Math.Min(parties.Length, plusieurs ? 0 : (zero ? 2 : 1));
           if (index < parties.Length)
             resultat += parties[index];
@@ -1042,8 +1042,8 @@ public static class ExtensionString
             resultat += "%";
           break;
         default:
-          if (getParametre)
-            pw += chaine[i];
+          if (dansParametre)
+            parametre += chaine[i];
           else
             resultat += chaine[i];
           break;
