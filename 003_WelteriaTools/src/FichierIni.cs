@@ -561,11 +561,11 @@ namespace Welteria.Tools
                 section.Donnees.Add(donnee);
             }
 
-            var liste1 = new ListeString();
+            var sectionsJson = new ListeString();
 
             foreach (var section in dico.Values)
             {
-                var liste2 = new ListeString();
+                var rubriquesJson = new ListeString();
 
                 foreach (var donnee in section.Donnees)
                 {
@@ -599,12 +599,12 @@ namespace Welteria.Tools
                             }
                             continue;
                     }
-                    liste2.Add(Formateur.Chaine("{0}:{1}", donnee.Rubrique, valeur));
+                    rubriquesJson.Add(Formateur.Chaine("{0}:{1}", donnee.Rubrique, valeur));
                 }
-                liste1.Add(section.Nom + ": {" + string.Join(",", liste2) + "}");
+                sectionsJson.Add(section.Nom + ": {" + string.Join(",", rubriquesJson) + "}");
             }
 
-            return "{" + string.Join(",", liste1) + "}";
+            return "{" + string.Join(",", sectionsJson) + "}";
         }
 
         /// <summary>
