@@ -103,28 +103,28 @@ namespace Welteria.Tools
             if (annee <= 1583)
                 throw new Exception("La date de Pâques ne peut pas être calculée pour l'année " + annee + ".");
 
-            var Secu = annee % 19;
-            var DiziemeChiff = annee % 4;
-            var AnneeBis = annee % 7;
-            var FirstSum = (19 * Secu + 24) % 30;
-            var SecondSum = (2 * DiziemeChiff + 4 * AnneeBis + 6 * FirstSum + 5) % 7;
-            var SumTotale = FirstSum + SecondSum;
-            int Month;
+            var cycleLunaire = annee % 19;
+            var cycleBissextile = annee % 4;
+            var cycleSemaine = annee % 7;
+            var joursPleineLune = (19 * cycleLunaire + 24) % 30;
+            var joursDimanche = (2 * cycleBissextile + 4 * cycleSemaine + 6 * joursPleineLune + 5) % 7;
+            var jour = joursPleineLune + joursDimanche;
+            int mois;
 
-            if (SumTotale > 9)
+            if (jour > 9)
             {
-                SumTotale -= 9;
-                if (SumTotale > 25 || (SumTotale == 25 && FirstSum == 28 && SecondSum == 6))
-                    SumTotale -= 7;
-                Month = 4;
+                jour -= 9;
+                if (jour > 25 || (jour == 25 && joursPleineLune == 28 && joursDimanche == 6))
+                    jour -= 7;
+                mois = 4;
             }
             else
             {
-                SumTotale += 22;
-                Month = 3;
+                jour += 22;
+                mois = 3;
             }
 
-            var date = new DateTime(annee, Month, SumTotale);
+            var date = new DateTime(annee, mois, jour);
 
             return new Fete(date.AddDays(lundi ? 1 : 0), lundi ? FeteType.LundiDePaques : FeteType.Paques);
         }
