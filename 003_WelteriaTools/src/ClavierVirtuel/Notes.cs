@@ -24,10 +24,10 @@ namespace Welteria.Tools.ClavierVirtuel
         
             string cle = volume + "_" + frequence + "_" + duree;
 
-            byte[] tempBuffer;
+            byte[] octetsWav;
             if (dico.ContainsKey(cle))
             {
-                tempBuffer = dico[cle];
+                octetsWav = dico[cle];
             }            
             else
             {
@@ -50,9 +50,9 @@ namespace Welteria.Tools.ClavierVirtuel
                     1635017060, // 36
                     dataSize, // 40
                 };
-                using (MemoryStream _mStream = new MemoryStream(RIFFHeader[1]))
+                using (MemoryStream flux = new MemoryStream(RIFFHeader[1]))
                 {
-                    using (BinaryWriter writer = new BinaryWriter(_mStream))
+                    using (BinaryWriter writer = new BinaryWriter(flux))
                     {
                         foreach (var t in RIFFHeader)
                             writer.Write(t);
@@ -63,14 +63,14 @@ namespace Welteria.Tools.ClavierVirtuel
                             writer.Write(y);                            
                         }
                         writer.Flush();
-                        _mStream.Seek(0, SeekOrigin.Begin);
-                        tempBuffer = _mStream.ToArray();
-                        dico.Add(cle, tempBuffer);
+                        flux.Seek(0, SeekOrigin.Begin);
+                        octetsWav = flux.ToArray();
+                        dico.Add(cle, octetsWav);
                     }
                 }
             }
             soundPlayer.Stop();
-            soundPlayer.Stream = new MemoryStream(tempBuffer);
+            soundPlayer.Stream = new MemoryStream(octetsWav);
             soundPlayer.Play();
         }
     }
