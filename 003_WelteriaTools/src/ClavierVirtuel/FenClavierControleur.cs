@@ -61,15 +61,15 @@ namespace Welteria.Tools.ClavierVirtuel
                 {
                     Rectangle r = _fenClavier.Bounds;
 
-                    FenClavier temp = new FenClavier();
-                    temp.Show();
-                    temp.Bounds = r;
-                    temp.Visible = true;
-                    temp.Refresh();
+                    FenClavier nouvelleFenClavier = new FenClavier();
+                    nouvelleFenClavier.Show();
+                    nouvelleFenClavier.Bounds = r;
+                    nouvelleFenClavier.Visible = true;
+                    nouvelleFenClavier.Refresh();
 
                     _fenClavier.Close();
                     _fenClavier.Dispose();
-                    _fenClavier = temp;
+                    _fenClavier = nouvelleFenClavier;
                 }
             }
 
