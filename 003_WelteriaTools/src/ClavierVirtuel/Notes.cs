@@ -24,15 +24,15 @@ namespace Welteria.Tools.ClavierVirtuel
         
             string cle = volume + "_" + frequence + "_" + duree;
 
-            byte[] tempBuffer;
+            byte[] octetsWav;
             if (dico.ContainsKey(cle))
             {
-                tempBuffer = dico[cle];
+                octetsWav = dico[cle];
             }            
             else
             {
                 double amplitude = volume * 32768 / 100 - 1; // Amplitude of the sound
-                double angle = 2 * Math.PI * frequence / (double)44100; // angle of the point in the circle
+                double angle = 2 * Math.PI * frequence / 44100; // angle of the point in the circle
                 int size = 44100 * duree / 1000;
                 int dataSize = size * 4; // size of the sound in bytes
 
@@ -50,27 +50,27 @@ namespace Welteria.Tools.ClavierVirtuel
                     1635017060, // 36
                     dataSize, // 40
                 };
-                using (MemoryStream _mStream = new MemoryStream(RIFFHeader[1]))
+                using (MemoryStream flux = new MemoryStream(RIFFHeader[1]))
                 {
-                    using (BinaryWriter writer = new BinaryWriter(_mStream))
+                    using (BinaryWriter writer = new BinaryWriter(flux))
                     {
                         foreach (var t in RIFFHeader)
                             writer.Write(t);
                         for (int v = 0; v < size; v++)
                         {
-                            var y = (Int16)(amplitude * Math.Sin(angle * (double)v));
+                            var y = (Int16)(amplitude * Math.Sin(angle * v));
                             writer.Write(y);
                             writer.Write(y);                            
                         }
                         writer.Flush();
-                        _mStream.Seek(0, SeekOrigin.Begin);
-                        tempBuffer = _mStream.ToArray();
-                        dico.Add(cle, tempBuffer);
+                        flux.Seek(0, SeekOrigin.Begin);
+                        octetsWav = flux.ToArray();
+                        dico.Add(cle, octetsWav);
                     }
                 }
             }
             soundPlayer.Stop();
-            soundPlayer.Stream = new MemoryStream(tempBuffer);
+            soundPlayer.Stream = new MemoryStream(octetsWav);
             soundPlayer.Play();
         }
     }
