@@ -17,14 +17,14 @@ namespace Ortho.Metier
 			return null;
 		}
 
-		public Occurrence Choisir(Occurrence occurrencePrecente)
+		public Occurrence Choisir(Occurrence occurrencePrecedente)
 		{
 			foreach (var occurrence in this)
 			{
 				occurrence.Place = occurrence.Numero + (occurrence.NbJoues - occurrence.NbErreurs * 2) * Count + Hasard.Entier(Count);
 			}
 			Sort((x, y) => x.Place.CompareTo(y.Place));
-			if (this[0] == occurrencePrecente && Count > 1)
+			if (this[0] == occurrencePrecedente && Count > 1)
 			{
 				return this[1];
 			}
