@@ -44,7 +44,7 @@ namespace Ortho.Metier
 		private int CalculerScore()
 		{
 			int score = (NbMotsJoues - NbMotsErreurs) * 2 + NbMotsErreurs + (NbAccentsJoues - NbAccentsErreurs) + (NbLettresJouees - NbLettresErreurs);
-			return (int)Math.Round((DureeMinutes_ > 5 ? score / (DureeMinutes_ / 5f) : score) * CalculerDifficulte() / (float)100);
+			return (int)Math.Round((DureeMinutes_ > 5 ? score / (DureeMinutes_ / 5f) : score) * CalculerDifficulte() / 100f);
 		}
 
 		private int CalculerDifficulte()
