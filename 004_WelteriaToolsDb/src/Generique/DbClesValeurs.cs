@@ -1,4 +1,4 @@
-namespace DbTools.Db.Generique
+namespace Welteria.Tools.Db.Generique
 {
     /// <summary>
     /// Class pour valoriser une liste de clés avec des valeurs associées
