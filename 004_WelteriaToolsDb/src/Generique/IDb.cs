@@ -9,7 +9,7 @@ namespace Welteria.Tools.Db.Generique
         void BaseCreer(string dataSource, string dataBase, string login, string password,
                                 bool overwrite, string clientLibrary = null);
         void BaseConnecter(string dataSource, string dataBase, string login, string password,
-                                    string charset = "", string clienLibrary = null);
+                                    string charset = "", string clientLibrary = null);
         void BaseDeconnecter();
         bool BaseEstConnectee();
 
