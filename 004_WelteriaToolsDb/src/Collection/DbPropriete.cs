@@ -39,11 +39,11 @@ namespace Welteria.Tools.Db.Collection
 				DbName = PropertyInfo.Name.Majuscule ();
 				return;
 			}
-			var attribute = attributes [0] as ColumnAttribute;
+			var attribute = attributes [0];
 			DbName = attribute.Name.Majuscule ();
 			_dbNullable = attribute.CanBeNull;
 			EstDbIdUnique = attribute.IsPrimaryKey;
-			DbTypeName = (attributes [0] as ColumnAttribute).DbType;
+			DbTypeName = attribute.DbType;
 			switch (DbTypeName)
 			{
 			case "CHAR"             : _dbType = typeof (string)  ; break;

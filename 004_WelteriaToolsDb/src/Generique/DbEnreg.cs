@@ -85,9 +85,9 @@ namespace Welteria.Tools.Db.Generique
                     case ChampType.Boolean:
                         return (bool)this[cle];
                     case ChampType.Int16:
-                        return (short)this[cle] == (short)1;
+                        return (short)this[cle] == 1;
                     case ChampType.Int32:
-                        return (int)this[cle] == (int)1;
+                        return (int)this[cle] == 1;
                 }
             }
 

@@ -611,7 +611,7 @@ namespace Welteria.Tools.Db.Generique
                             if (typeBo == typeof(short))
                             {
                                 valeur = (short)enregVal;
-                                valeurChaine = (short)enregVal != (short)0 ? "1" : "0";
+                                valeurChaine = (short)enregVal != 0 ? "1" : "0";
                             }
                             else
                                 if (typeBo == typeof(bool))
@@ -622,7 +622,7 @@ namespace Welteria.Tools.Db.Generique
                                 else
                                 {
                                     valeur = (int)enregVal;
-                                    valeurChaine = (int)enregVal != (int)0 ? "1" : "0";
+                                    valeurChaine = (int)enregVal != 0 ? "1" : "0";
                                 }
                             break;
                         case "DC":                                                                  // décimal: pas de pb
