@@ -29,8 +29,7 @@ namespace Welteria.Tools.Db.Generique {
 
 		public CsvLigne Donnees(int indice) {
 			try {
-				CsvLigne e = Enregs[indice];
-				return e;
+				return Enregs[indice];
 			}
 			catch {
 				throw new Exception("Impossible d'obtenir les données de l'enregistrement CSV");

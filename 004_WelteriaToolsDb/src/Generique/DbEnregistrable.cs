@@ -9,8 +9,7 @@ namespace Welteria.Tools.Db.Generique
 
 		public virtual DbResultat InsertEnregistrable (Enregistrable enregistrable, bool avecCommit = true)
 		{
-			var resultat = Executer (RequeteNonSelect (DbRequeteType.INSERT).AjouterEnregistrable (enregistrable), avecCommit);
-			return resultat;
+			return Executer (RequeteNonSelect (DbRequeteType.INSERT).AjouterEnregistrable (enregistrable), avecCommit);
 		}
 
 		public virtual DbResultat InsertEnregistrableAvecId (Enregistrable enregistrable, bool avecCommit = true)
@@ -35,16 +34,14 @@ namespace Welteria.Tools.Db.Generique
 		{
 			var prop		= DbProprietesStd.GetProprietes (enregistrable.GetType ());
 			var sql			= string.Format ("DELETE FROM {0} WHERE {1}=?", prop.DbTable, prop.DbIdUnique.DbName);
-			var resultat	= Executer (RequeteNonSelect (DbRequeteType.DELETE, sql).AjouterParamInt32 (enregistrable.Id), avecCommit);
-			return resultat;
+			return Executer (RequeteNonSelect (DbRequeteType.DELETE, sql).AjouterParamInt32 (enregistrable.Id), avecCommit);
 		}
 
 		public virtual DbResultat DeleteEnregistrable<T> (int id, bool avecCommit = true) where T : Enregistrable, new()
 		{
 			var prop		= DbProprietesStd.GetProprietes (typeof (T));
 			var sql			= string.Format ("DELETE FROM {0} WHERE {1}=?", prop.DbTable, prop.DbIdUnique.DbName);
-			var resultat	= Executer (RequeteNonSelect (DbRequeteType.DELETE, sql).AjouterParamInt32 (id), avecCommit);
-			return resultat;
+			return Executer (RequeteNonSelect (DbRequeteType.DELETE, sql).AjouterParamInt32 (id), avecCommit);
 		}
 
 		#endregion

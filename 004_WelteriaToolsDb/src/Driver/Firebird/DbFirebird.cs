@@ -65,8 +65,7 @@ namespace Welteria.Tools.Db.Driver.Firebird
 			static public DataContractSerializer ObtenirSerializer()
 			{
 				var types = new Liste<Type> { typeof(Liste<DataTable>) };
-				var dataContractSerializer = new DataContractSerializer(typeof(DbFirebirdSchema), types);
-				return dataContractSerializer;
+				return new DataContractSerializer(typeof(DbFirebirdSchema), types);
 			}
 
 			public byte[] Serialiser()

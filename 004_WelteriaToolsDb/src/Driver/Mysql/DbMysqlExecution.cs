@@ -9,8 +9,7 @@ namespace Welteria.Tools.Db.Driver.Mysql
 	{
 		public DbMysqlExecution(MySqlConnection connexion, DbRequete requete)
 		{
-			string sql = requete.Sql;
-			this.Commande = new MySqlCommand(sql, connexion);
+			this.Commande = new MySqlCommand(requete.Sql, connexion);
 			Requete = requete;
 			int nb = 0;
 			foreach (var param in Requete.Params)
