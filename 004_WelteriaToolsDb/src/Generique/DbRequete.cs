@@ -495,7 +495,7 @@ namespace Welteria.Tools.Db.Generique
                 {
                     string nom = kvp.Key;
                     object enregVal = kvp.Value;
-                    string gradient = nom.Droite(2);
+                    string suffixe = nom.Droite(2);
                     estNull = false;
                     if (nom == nomId && !insererAvecId)     // pour les updates, l'Id n'est pas mis à jour (sinon boom)
                     {
@@ -505,7 +505,7 @@ namespace Welteria.Tools.Db.Generique
                     {
                         continue;
                     }
-                    if (gradient == "XX")
+                    if (suffixe == "XX")
                     {
                         continue;
                     }
@@ -513,7 +513,7 @@ namespace Welteria.Tools.Db.Generique
                     // Récupérer la valeur telle que "c'est le bon type"
                     string valeurChaine = string.Empty;
                     object valeur;
-                    switch (gradient)
+                    switch (suffixe)
                     {
                         case "CH":
                             valeur = (string)enregVal;
