@@ -109,17 +109,17 @@ namespace Welteria.Tools.Db.Driver.Firebird
 				return;
 
 			var sql    = requete.Sql;
-			var sqlMin = sql.ToUpper();
+			var sqlMaj = sql.ToUpper();
 
 			// 
 			// Conversion des instructions SELECT ... LIMIT :
 			// -----------------------------------------------
 			// 
-			if (sqlMin.Gauche(6) == "SELECT")
+			if (sqlMaj.Gauche(6) == "SELECT")
 			{
 				if (!convertirSelect)
 					return;
-				var posLimit = sqlMin.IndexOf(" LIMIT ");
+				var posLimit = sqlMaj.IndexOf(" LIMIT ");
 				if (posLimit < 0)
 					return;
 				string limit    = sql.Substring(posLimit + 7);
@@ -142,7 +142,7 @@ namespace Welteria.Tools.Db.Driver.Firebird
 			// Conversion des instructions INSERT VALUES :
 			// --------------------------------------------
 			// 
-			else if (sqlMin.Gauche(6) == "INSERT")
+			else if (sqlMaj.Gauche(6) == "INSERT")
 			{
 				if (!convertirInsert)
 					return;
