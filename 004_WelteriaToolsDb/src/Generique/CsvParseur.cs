@@ -419,12 +419,12 @@ namespace Welteria.Tools.Db.Generique {
 
 		#region DbResultatDepuisCsv
 		public static ICsv DbResultatDepuisCsv(DbResultat resultat, string csv) {
-			string[] douze = csv.Avant("\r\n").SepareePar(",");
-			resultat.NbChamps = douze[0].ToInteger();
-			resultat.NbEnregistrements = douze[1].ToInteger();
-			resultat.InsertId = douze[2].ToInteger();
-			resultat.TicksAvecFetch = douze[3].ToInteger();
-			resultat.TicksSansFetch = douze[4].ToInteger();
+			string[] entete = csv.Avant("\r\n").SepareePar(",");
+			resultat.NbChamps = entete[0].ToInteger();
+			resultat.NbEnregistrements = entete[1].ToInteger();
+			resultat.InsertId = entete[2].ToInteger();
+			resultat.TicksAvecFetch = entete[3].ToInteger();
+			resultat.TicksSansFetch = entete[4].ToInteger();
 			CsvParseur cp = new CsvParseur();
 			cp.Parser(csv.Apres("\r\n"));
 			resultat.Champs = cp.DbChamps();
