@@ -1,4 +1,4 @@
-namespace Welteria.Tools.Db.Generique
+namespace DbTools.Db.Generique
 {
     /// <summary>
     /// Class pour valoriser une liste de clés avec des valeurs associées
