@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Drawing;
 using System.Data;
-using System.ComponentModel;
 
 namespace Welteria.Tools
 {
@@ -18,9 +17,7 @@ namespace Welteria.Tools
 			if (!typeof(MulticastDelegate).IsAssignableFrom(fi.FieldType))
 			{
 				// Clé d'événement partagée par tous les contrôles : retirer les handlers de la liste Events de ce contrôle
-				object cle = fi.GetValue(null);
-				EventHandlerList eventHandlers = (EventHandlerList)control.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control, null);
-				eventHandlers.RemoveHandler(cle, eventHandlers[cle]);
+				ExtensionEventHandler.SupprimerHandlers(fi.GetValue(null), control);
 				return;
 			}
 			fi.SetValue(control, null);
